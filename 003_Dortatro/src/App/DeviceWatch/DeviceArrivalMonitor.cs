@@ -5,13 +5,14 @@ using System.IO;
 using System.Timers;
 using System.Management;
 using Dortatro.Diagnostics.ShopStreamConnectAutoStart;
+using fn7CamEQiwaMNivoQ0;
 
 namespace App.DeviceWatch
 {
     /// <summary>
     /// Watches WMI disk drive events and reports when a shop stream connect device arrives
     /// </summary>
-    internal class DeviceArrivalMonitor : DeviceMonitorBase, IDisposable
+    internal class DeviceArrivalMonitor : IPlatformDeviceArrived, IDisposable
     {
         #region Private data
 

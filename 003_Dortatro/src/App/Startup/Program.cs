@@ -3,6 +3,7 @@ using System.Diagnostics;
 using System.Windows.Forms;
 using System.Threading;
 using Dortatro.Diagnostics.ShopStreamConnectAutoStart;
+using fn7CamEQiwaMNivoQ0;
 
 namespace App.Startup
 {
