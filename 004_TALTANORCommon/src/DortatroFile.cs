@@ -8,6 +8,7 @@ using System.Collections.Generic;
 using System.Xml;
 using TALTANOR.Common.Properties;
 using System.Drawing;
+using Dortatro.Diagnostics.ShopStreamConnectAutoStart;
 
 namespace TALTANOR.Common
 {
