@@ -6,6 +6,7 @@ using System.Windows.Forms;
 using System.IO;
 
 using TALTANOR.Common;
+using Dortatro.Diagnostics.ShopStreamConnectAutoStart;
 
 
 namespace TALTANOR.DataManagement.VisualComponents
@@ -55,6 +56,26 @@ namespace TALTANOR.DataManagement.VisualComponents
         public void Initialize()
         {
             _deviceFolders = GetDeviceFolderList();
+            tsShortcutButtons.Items.Clear();
+            if (_deviceFolders != null)
+            {
+                // One shortcut button a device folder; its Tag is the folder path.
+                foreach (DeviceFolderInfo info in _deviceFolders)
+                {
+                    ToolStripButton button = new ToolStripButton(info.Name, imgListDevice.Images[7], ShortcutButton_Click);
+                    button.Tag = Path.Combine(CommonResources.ApplicationDataFolder, info.Path);
+                    button.Font = Font;
+                    tsShortcutButtons.Items.Add(button);
+                }
+            }
+        }
+
+        private void ShortcutButton_Click(object sender, EventArgs e)
+        {
+            if (FolderSelected != null)
+            {
+                FolderSelected(this, new DefaultFolderSelectedEventArgs(((ToolStripItem)sender).Tag as string));
+            }
         }
 
         /// <summary>

@@ -94,8 +94,8 @@ namespace TALTANOR.DataManagement.VisualComponents
                 ucFilesListView.EndUpdate();
                 Cursor.Current = Cursors.Default;
                 //--- set the sort order into the settings
-                Properties.Settings.Default.DortaTroFilesSortOrder = ucFilesListView.Order;
-                Properties.Settings.Default.DortaTroFilesColumnToSort = ucFilesListView.SortColumn;
+                Properties.Settings.Default.DortaTroFilesSortOrder = m_listViewColumnSorter.Order;
+                Properties.Settings.Default.DortaTroFilesColumnToSort = m_listViewColumnSorter.SortColumn;
                 Properties.Settings.Default.Save();
             }
         }

@@ -91,8 +91,8 @@ namespace TALTANOR.DataManagement.VisualComponents
                 ucFilesListView.EndUpdate();
                 Cursor.Current = Cursors.Default;
                 //--- set the sort order into the settings
-                Properties.Settings.Default.PresetFilesSortOrder = ucFilesListView.Order;
-                Properties.Settings.Default.PresetFilesColumnToSort = ucFilesListView.SortColumn;
+                Properties.Settings.Default.PresetFilesSortOrder = m_listViewColumnSorter.Order;
+                Properties.Settings.Default.PresetFilesColumnToSort = m_listViewColumnSorter.SortColumn;
                 Properties.Settings.Default.Save();
             }
         }
