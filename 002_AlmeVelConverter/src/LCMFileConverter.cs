@@ -1623,7 +1623,7 @@ namespace AlmeVel.Converter
                         {
                             dataAccess = (int)count + 1;
                             dataCheck = Convert.ToByte(binaryDataBytes[dataAccess]);
-                            if (8 == (byte)(data & 8))
+                            if (8 == (byte)(dataCheck & 8))
                             {
                                 PIDGraphcount = 0x01;
                             }
