@@ -288,7 +288,7 @@ namespace TALTANOR.Update
         {
             if (this.Update.Validate())
             {
-                if (State == UpdateState.DownloadingUpdatesState && m_updateGetComplete != null)
+                if (State == UpdateState.Retrieving && m_updateGetComplete != null)
                 {
                     UpdateEventArgs.GetUpdateCompleteEventArgs eventData =
                         new UpdateEventArgs.GetUpdateCompleteEventArgs(this.Update);

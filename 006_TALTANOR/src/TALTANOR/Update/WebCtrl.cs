@@ -78,7 +78,7 @@ namespace TALTANOR.Update
       }
       catch
       {
-        Common.Logger.WriteLine(uriString + " not accessible.");
+        Logger.WriteLine(uriString + " not accessible.");
         Exception error = new WebException("FL011: Unable to access web site. Please check network connection.", WebExceptionStatus.ConnectFailure);
         if (this.downloadFailed != null)
         {
