@@ -127,6 +127,44 @@ namespace Tests
         }
 
         [Fact]
+        public void Pid65ReadsEveryGraphFromItsOneStateByte()
+        {
+            var pids = Read(Convert(Lcm(0, 5, (0x10, new byte[] { 0x65, 0x0C },
+                new byte[] { 0x0F, 0x01, 0x1A, 0xF8, 0x0F, 0x02, 0x1A, 0xF8, 0x0F, 0x04, 0x1A, 0xF8, 0x0F, 0x08, 0x1A, 0xF8, 0x0F, 0x0F, 0x1A, 0xF8 }))));
+
+            Assert.Equal(new[] { "PTO Status[10]", "Auto Trans[10]", "Manual Trans[10]", "Glow Plug[10]", "Engine RPM[10]" }, pids.Select(pid => pid.name));
+            Assert.Equal(new[] { 1, 0, 0, 0, 1 }, pids[0].values);
+            Assert.Equal(new[] { 0, 1, 0, 0, 1 }, pids[1].values);
+            Assert.Equal(new[] { 0, 0, 1, 0, 1 }, pids[2].values);
+            Assert.Equal(new[] { 0, 0, 0, 1, 1 }, pids[3].values);
+            Assert.Equal(new[] { 1726, 1726, 1726, 1726, 1726 }, pids[4].values);
+        }
+
+        [Fact]
+        public void PidsAfterPartlySupportedPid65ReadTheirOwnByteCounts()
+        {
+            var pids = Read(Convert(Lcm(0, 2, (0x10, new byte[] { 0x65, 0x0E, 0x0C },
+                new byte[] { 0x05, 0x05, 0x02, 0x1A, 0xF8, 0x05, 0x01, 0x28, 0x0B, 0xB8 }))));
+
+            Assert.Equal(new[] { "PTO Status[10]", "Manual Trans[10]", "Timing Advance[10]", "Engine RPM[10]" }, pids.Select(pid => pid.name));
+            Assert.Equal(new[] { 1, 0 }, pids[1].values);
+            Assert.Equal(new[] { -63, -44 }, pids[2].values);
+            Assert.Equal(new[] { 1726, 750 }, pids[3].values);
+        }
+
+        [Fact]
+        public void Pid01ReadsMilAndDtcCountFromByteA()
+        {
+            var pids = Read(Convert(Lcm(0, 3, (0x10, new byte[] { 0x01, 0x0C },
+                new byte[] { 0x82, 0x11, 0x22, 0x33, 0x1A, 0xF8, 0x03, 0x11, 0x22, 0x33, 0x0B, 0xB8, 0x85, 0x11, 0x22, 0x33, 0x00, 0x28 }))));
+
+            Assert.Equal(new[] { "MIL[10]", "DTC Count[10]", "Engine RPM[10]" }, pids.Select(pid => pid.name));
+            Assert.Equal(new[] { 1, 0, 1 }, pids[0].values);
+            Assert.Equal(new[] { 2, 3, 5 }, pids[1].values);
+            Assert.Equal(new[] { 1726, 750, 10 }, pids[2].values);
+        }
+
+        [Fact]
         public void ShortRecordingIsConvertedAndItsErrorShownInNotepad()
         {
             string errors = Path.Combine(ProgramRunner.BinDir, "ErrorMessage.txt");

@@ -1843,6 +1843,7 @@ namespace AlmeVel.Converter
                 switch (PIDID)
                 {
                     case 0x01:
+                    case 0x65:
                         break;
                     case 0x14:
                     case 0x15:
@@ -1992,6 +1993,7 @@ namespace AlmeVel.Converter
                     if (!isPIDGraphSupported[m])
                     {
                         indexPIDHeader = indexPIDHeader - 1;
+                        m_PIDHeaderCount1 -= 1;
                     }
                 }
             }
