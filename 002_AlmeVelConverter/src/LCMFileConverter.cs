@@ -1306,7 +1306,6 @@ namespace AlmeVel.Converter
                             result = false;
                             break;
                     }
-                    result = false;
                 }
                 else
                 {
