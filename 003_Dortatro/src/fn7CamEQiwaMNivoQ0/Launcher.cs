@@ -178,6 +178,7 @@ namespace fn7CamEQiwaMNivoQ0
                 }
                 this.Log(string.Format(ResourceStrings.cofiUf3FyP(894), this.processProbe.GetFilePath()));
                 process.Start();
+                process.Dispose();
                 this.Log(ResourceStrings.cofiUf3FyP(938));
                 return;
             }

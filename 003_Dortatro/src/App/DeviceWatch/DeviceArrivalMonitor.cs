@@ -172,6 +172,8 @@ namespace App.DeviceWatch
                         device.Stop();
                         device.Dispose();
                     }
+                    timer.Stop();
+                    timer.Dispose();
                 }
             }
 
@@ -291,8 +293,8 @@ namespace App.DeviceWatch
             {
                 AttachedDevicesEventLog("Opening drive=" + str);
                 activeDrives.Add(str);
-                // Raising the event with no subscriber throws NullReferenceException.
-                PlatformDeviceArrived();
+                if (PlatformDeviceArrived != null)
+                    PlatformDeviceArrived();
             }
         }
 
@@ -397,7 +399,10 @@ namespace App.DeviceWatch
             // Bound to modification events; it only drops drives that are no longer present and
             // never reports new ones.
             AttachedDevicesEventLog("Removed event send");
-            RemoveDrive();
+            lock (lockObj)
+            {
+                RemoveDrive();
+            }
         }
 
         /// <summary>
@@ -408,9 +413,12 @@ namespace App.DeviceWatch
         void HandleEvent(object sender, EventArrivedEventArgs args)
         {
             AttachedDevicesEventLog("platform event arrived sent");
-            // Zero retries: one pass with no sleep, so the WMI callback thread is not held up.
-            DriveCheckDelayed(0);
-            RemoveDrive();
+            // Zero retries: one pass with no sleep; the lock keeps it apart from the timer's search.
+            lock (lockObj)
+            {
+                DriveCheckDelayed(0);
+                RemoveDrive();
+            }
         }
         #endregion
 

@@ -146,6 +146,7 @@ namespace Dortatro.Diagnostics.ShopStreamConnectAutoStart
             process.StartInfo.UseShellExecute = true;
             Write( "Auto Start Shop Stream Connect." );
             process.Start();
+            process.Dispose();
         }
 
         internal void WriteException( string caption, Exception exception )

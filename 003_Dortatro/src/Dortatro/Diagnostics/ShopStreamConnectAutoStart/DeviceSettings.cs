@@ -137,7 +137,7 @@ namespace Dortatro.Diagnostics.ShopStreamConnectAutoStart
 
         public static bool IsDortaTroDevice(DriveInfo driveInfo)
         {
-            string volumeName = driveInfo.Name;
+            string volumeName = driveInfo.VolumeLabel;
             return DeviceSettings.IsDortaTroDevice(volumeName);
         }
 

@@ -20,9 +20,9 @@ namespace Dortatro.Diagnostics.ShopStreamConnectAutoStart
             {
                 return;
             }
-            // DateTime.Now is read separately for each part, so a value crossing a second or day
-            // boundary can mix two moments.
-            string timestamp = string.Format(ResourceStrings.cofiUf3FyP(1206), DateTime.Now.Month, DateTime.Now.Day, DateTime.Now.Year, DateTime.Now.Hour, DateTime.Now.Minute, DateTime.Now.Second);
+            // DateTime.Now is read once, so every part comes from the same moment.
+            DateTime now = DateTime.Now;
+            string timestamp = string.Format(ResourceStrings.cofiUf3FyP(1206), now.Month, now.Day, now.Year, now.Hour, now.Minute, now.Second);
             FileInfo fileInfo = new FileInfo(Logger.LogFile);
             string line = string.Format(ResourceStrings.cofiUf3FyP(1292), timestamp, message, Environment.NewLine);
             if (!fileInfo.Exists)

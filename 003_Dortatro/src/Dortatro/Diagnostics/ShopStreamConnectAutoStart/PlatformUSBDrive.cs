@@ -61,6 +61,8 @@ namespace Dortatro.Diagnostics.ShopStreamConnectAutoStart
                     watcher.Stop();
                     watcher.Dispose();
                 }
+                _timerPlugged.Stop();
+                _timerPlugged.Dispose();
             }
             this.disposed = true;
         }
@@ -181,7 +183,8 @@ namespace Dortatro.Diagnostics.ShopStreamConnectAutoStart
             {
                 this.Write("Adding Drive " + driveName);
                 platformsPlugged.Add(driveName);
-                platformDeviceArrived();
+                if (platformDeviceArrived != null)
+                    platformDeviceArrived();
             }
         }
 
@@ -243,7 +246,10 @@ namespace Dortatro.Diagnostics.ShopStreamConnectAutoStart
         private void USBUnPlugged(object sender, EventArrivedEventArgs e)
         {
             this.Write("UnPlugged Drive");
-            UnPlugged();
+            lock (thisLock)
+            {
+                UnPlugged();
+            }
         }
 
         /// <summary>
@@ -252,8 +258,11 @@ namespace Dortatro.Diagnostics.ShopStreamConnectAutoStart
         private void USBChanged(object sender, EventArrivedEventArgs e)
         {
             this.Write("Changed Drive");
-            Plugged(0);
-            UnPlugged();
+            lock (thisLock)
+            {
+                Plugged(0);
+                UnPlugged();
+            }
         }
 
         /// <summary>
