@@ -51,6 +51,8 @@ namespace Tests
                 VDoc vdoc = DortatroCodesFile.DeserializeCodesFile(path);
                 Assert.Equal("Łódź", vdoc.VDocSection.DataItems[0].Item[0].value);
                 Assert.Equal("Check engine\nlight on", vdoc.Content);
+                File.WriteAllBytes(path, latin2.GetBytes(string.Format(Codes, "PL", "", "Łódź").Replace("UTF-8", "utf-8")));
+                Assert.Equal("Łódź", DortatroCodesFile.DeserializeCodesFile(path).VDocSection.DataItems[0].Item[0].value);
 
                 vdoc.VehicleIdentificationNumber = "VIN";
                 File.WriteAllText(path, "<VDoc SoftwareBuildNumber=\"1.2.3.4 PL\"/>");

@@ -130,6 +130,10 @@ namespace Tests
                 string text = File.ReadAllText(path);
                 Assert.EndsWith("@@DATA", text);
                 Assert.Equal(text.Length - 6, text.IndexOf("@@"));
+
+                var unmarked = new DortatroFile(folder.File("bad.VSM", Encoding.ASCII.GetBytes("Year=2001\r\n"))) { IsDirty = true };
+                Assert.False(unmarked.SetAdditionalInfo("lost"));
+                Assert.True(unmarked.IsDirty);
             }
         }
 

@@ -48,23 +48,28 @@ namespace TALTANOR.Common
 					// The text is re-read in the market's single-byte or GB2312 encoding, so the
 					// bytes that failed as UTF-8 decode as that charset.
 					fileContent = File.ReadAllText(filePath, System.Text.Encoding.GetEncoding(targetEncoding));
-					// The declaration must match the rewritten bytes, otherwise the serializer
-					// would decode the temp file as UTF-8 again and fail the same way.
+					// The declaration is made to match the rewritten bytes; the temp file is read
+					// back in that encoding, so a declaration in another case or none at all does
+					// not make the serializer decode it as UTF-8 again.
 					fileContent = fileContent.Replace(String.Format("encoding=\"{0}\"", sourceEncoding),
 					                                  String.Format("encoding=\"{0}\"", targetEncoding));
-					// The temp file is deleted only after a successful parse; if Deserialize
-					// throws here, it is left behind.
+					// The temp file is deleted whether or not the parse succeeds.
 					string tempFile = Path.GetTempFileName();
-					File.WriteAllText(tempFile, fileContent, System.Text.Encoding.GetEncoding(targetEncoding));
-
-					using (var fileStream = new FileStream(tempFile, FileMode.Open))
+					try
 					{
-						vDocData = (VDoc) serializer.Deserialize(fileStream);
+						File.WriteAllText(tempFile, fileContent, System.Text.Encoding.GetEncoding(targetEncoding));
+
+						using (var reader = new StreamReader(tempFile, System.Text.Encoding.GetEncoding(targetEncoding)))
+						{
+							vDocData = (VDoc) serializer.Deserialize(reader);
+						}
 					}
-
-					if (File.Exists(tempFile))
+					finally
 					{
-						File.Delete(tempFile);
+						if (File.Exists(tempFile))
+						{
+							File.Delete(tempFile);
+						}
 					}
 				}
 				catch (Exception)
@@ -119,6 +124,10 @@ namespace TALTANOR.Common
 			{
 				// This means that file has been deleted which could happen if some other application deletes that file
 				// Skip processing and we will move on
+			}
+			catch (FileNotFoundException)
+			{
+				// The file alone was deleted: skipped the same way
 			}
 			catch (Exception)
 			{

@@ -293,11 +293,11 @@ namespace TALTANOR.Common
 			else if (ContainsExtension(FileExtension, FILE_EXTENSIONS_SCOPE) ||
 						ContainsExtension(FileExtension, FILE_EXTENSIONS_SCOPE_PRESET))
 			{
-				SetScopeAdditionalInfo(additionalInfo);
+				return SetScopeAdditionalInfo(additionalInfo);
 			}
 			else if (ContainsExtension(FileExtension, FILE_EXTENSIONS_PIDS))
 			{
-				SetPIDSAdditionalInfo(additionalInfo);
+				return SetPIDSAdditionalInfo(additionalInfo);
 			}
 			return true;
 		}
@@ -462,10 +462,11 @@ namespace TALTANOR.Common
 		{
 			ScopeHeaderInfo scopeInfo = ReadScopeHeader();
 			scopeInfo.Description = additionalInfo;
-			// The dirty flag is cleared before the write, so it stays false even if the write
-			// fails.
-			_isDirty = false;		// Reset the is dirty flag.
-			return WriteScopeHeader(scopeInfo);
+			// The dirty flag is cleared only when the write succeeds.
+			bool written = WriteScopeHeader(scopeInfo);
+			if (written)
+				_isDirty = false;		// Reset the is dirty flag.
+			return written;
 		}
 
 		
@@ -622,8 +623,9 @@ namespace TALTANOR.Common
 						if (noteText != null)
 						{
 							// Bare "\n" breaks are turned into "\r\n" before splitting. Otherwise
-							// a note that uses only "\n" would not be split into lines.
-							noteText = noteText.Replace("\n", "\r\n");
+							// a note that uses only "\n" would not be split into lines. Breaks
+							// that are "\r\n" already stay single.
+							noteText = noteText.Replace("\r\n", "\n").Replace("\n", "\r\n");
 
 							if (noteText.Contains(Environment.NewLine))
 							{
