@@ -29,6 +29,11 @@ namespace Tests
             }
         }
 
+        private class PresetsList : FilesListPresets
+        {
+            internal ListViewColumnSorter Sorter => m_listViewColumnSorter;
+        }
+
         private static string[] Column(ListView view, int column)
         {
             return view.Items.Cast<ListViewItem>().Select(item => item.SubItems[column].Text).ToArray();
@@ -105,6 +110,11 @@ namespace Tests
             Assert.True(sorter.Compare(early, late) > 0);
             sorter.Order = SortOrder.None;
             Assert.Equal(0, sorter.Compare(early, late));
+
+            var presets = new PresetsList().Sorter;
+            presets.SortColumn = 2;
+            presets.Order = SortOrder.Ascending;
+            Assert.True(presets.Compare(new ListViewItem(new[] { "a", "", "1024" }), new ListViewItem(new[] { "b", "", "300" })) > 0);
         }
 
         [Fact]

@@ -347,8 +347,8 @@ namespace TALTANOR.DataManagement.VisualComponents
                 {
                     try
                     {
-                        // Any exception from the removal or from a FileRemoved handler is
-                        // swallowed, and the method still returns true.
+                        // An exception from the removal or from a FileRemoved handler makes the
+                        // method return false.
                         ucFilesListView.Items.Remove(removeItem);
 
                         //---raise FileRemoved event
@@ -359,6 +359,7 @@ namespace TALTANOR.DataManagement.VisualComponents
                     }
                     catch (Exception)
                     {
+                        return false;
                     }
                     return true;
                 }
@@ -469,9 +470,8 @@ namespace TALTANOR.DataManagement.VisualComponents
         /// <returns>Returns the enumerator.</returns>
         System.Collections.IEnumerator System.Collections.IEnumerable.GetEnumerator()
         {
-            // Unlike the generic enumerator, this one yields the ListViewItem objects, not the
-            // DortatroFile tags.
-            return ucFilesListView.Items.GetEnumerator();
+            // Yields the DortatroFile tags, as the generic enumerator does.
+            return GetEnumerator();
         }
         #endregion
 

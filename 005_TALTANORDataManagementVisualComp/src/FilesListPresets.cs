@@ -22,6 +22,7 @@ namespace TALTANOR.DataManagement.VisualComponents
             InitializeComponent();
 
             // Restores the sort column and order saved by the last header click.
+            m_listViewColumnSorter = new ListViewColumnSorter(1);
             m_listViewColumnSorter.Order = Properties.Settings.Default.PresetFilesSortOrder;
             m_listViewColumnSorter.SortColumn = Properties.Settings.Default.PresetFilesColumnToSort;
             ucFilesListView.ListViewItemSorter = m_listViewColumnSorter;

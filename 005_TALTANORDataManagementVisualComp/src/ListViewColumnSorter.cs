@@ -18,11 +18,25 @@ namespace TALTANOR.DataManagement.VisualComponents
         private SortOrder OrderOfSort;
 
         /// <summary>
+        /// Added to the column number to choose the comparison. The presets list has no type
+        /// column, so its date and size columns sit one to the left and it uses 1.
+        /// </summary>
+        private int ColumnShift;
+
+        /// <summary>
         /// Class constructor.
         /// </summary>
         public ListViewColumnSorter()
         {
            
+        }
+
+        /// <summary>
+        /// Class constructor for a list whose columns are shifted left by columnShift.
+        /// </summary>
+        public ListViewColumnSorter(int columnShift)
+        {
+            ColumnShift = columnShift;
         }
 
         /// <summary>
@@ -41,7 +55,7 @@ namespace TALTANOR.DataManagement.VisualComponents
             // here.
             listviewX = (ListViewItem)x;
             listviewY = (ListViewItem)y;
-            switch (ColumnToSort)
+            switch (ColumnToSort + ColumnShift)
             {                
                 case 3:
                     //compare file sizes
