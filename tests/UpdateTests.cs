@@ -217,6 +217,23 @@ namespace Tests
         }
 
         [Fact]
+        public void ScriptMakesAFolderCopiesIntoItAndSetsAttributes()
+        {
+            using (var folder = new TempFolder())
+            {
+                string source = folder.File("a.txt", new byte[] { 1 });
+                string copy = Path.Combine(folder.Path, "made", "b.txt");
+                File.WriteAllLines(Path.Combine(folder.Path, "SyncManager.mylist"), new[]
+                    { "mkdir " + Path.GetDirectoryName(copy), "copy " + source + " " + copy, "attrib " + copy + " +R" });
+
+                new FileScripting.FileScriptRunner(folder.Path).RunScript(FileScripting.ScriptKind.执行前, "X:");
+
+                Assert.True(File.Exists(copy));
+                Assert.Equal(FileAttributes.ReadOnly, File.GetAttributes(copy) & FileAttributes.ReadOnly);
+            }
+        }
+
+        [Fact]
         public void ServiceRepliesMapToTheUpgradeInfo()
         {
             var client = (UpdateClientService)FormatterServices.GetUninitializedObject(typeof(UpdateClientService));

@@ -49,7 +49,7 @@ namespace FileScripting
                 // Lines that start with an apostrophe are comments and are skipped.
                 if (text[0] == '\'')
                     continue;
-                if (text.ToUpper().StartsWith(("del")))
+                if (text.ToUpper().StartsWith(("DEL")))
                     continue;
                 lines.Add(text);
             }
@@ -97,18 +97,18 @@ namespace FileScripting
                     // Every '@' becomes the first character of drive, so drive must be non-empty.
                     // For example, with drive "D:", "@:\x" becomes "D:\x".
                     command = text.Replace('@', drive[0]);
-                    if (command.ToUpper().StartsWith(("mkdir")) ||
-                        command.ToUpper().StartsWith(("md")) ||
-                        command.ToUpper().StartsWith(("mk")))
+                    if (command.ToUpper().StartsWith(("MKDIR")) ||
+                        command.ToUpper().StartsWith(("MD")) ||
+                        command.ToUpper().StartsWith(("MK")))
                     {
                         ExecuteDirectoryCommand(command);
                     }
-                    else if (command.ToUpper().StartsWith(("copy")) ||
-                        command.ToUpper().StartsWith(("cp")))
+                    else if (command.ToUpper().StartsWith(("COPY")) ||
+                        command.ToUpper().StartsWith(("CP")))
                     {
                         ExecuteCopyCommand(command);
                     }
-                    else if (command.ToUpper().StartsWith(("attrib")))
+                    else if (command.ToUpper().StartsWith(("ATTRIB")))
                     {
                         ExecuteAttribCommand(command);
                     }
@@ -135,7 +135,7 @@ namespace FileScripting
             // Failures in this command are swallowed, so the script goes on with the next line.
             try
             {
-                if (verb.StartsWith(("del")))
+                if (verb.StartsWith(("DEL")))
                 {
                     // A wildcard path deletes the matching files in one folder only, not in
                     // subfolders.
@@ -163,8 +163,8 @@ namespace FileScripting
                         }
                     }
                 }
-                else if (verb.StartsWith(("md")) || 
-                        verb.StartsWith(("mk")))
+                else if (verb.StartsWith(("MD")) || 
+                        verb.StartsWith(("MK")))
                 {
                     if (!Directory.Exists(data))
                     {
@@ -239,7 +239,7 @@ namespace FileScripting
             int upperBound = attb.GetUpperBound(0);
             string target = attb[1];
 
-            if (verb.ToUpper().StartsWith(("attrib")))
+            if (verb.ToUpper().StartsWith(("ATTRIB")))
             {
                 if (File.Exists(target) || Directory.Exists(target))
                 {

@@ -60,8 +60,12 @@ namespace UpdateClient
 			DeviceCheckResponse result = new DeviceCheckResponse();
 			try
 			{
-				result = this.proxy.DevicePing(sn, mtNr, this.applicationName, this.version, this.applicationGuid);
-				CommonResources.Application_Mode = result.Mode;
+				DeviceCheckResponse reply = this.proxy.DevicePing(sn, mtNr, this.applicationName, this.version, this.applicationGuid);
+				if (reply != null)
+				{
+					result = reply;
+					CommonResources.Application_Mode = result.Mode;
+				}
 			}
 			catch (Exception ex)
 			{

@@ -160,6 +160,8 @@ namespace TALTANOR.Update
                 AppUpdateResponse GetValueResponse = new AppUpdateResponse();
                 try
                 {
+                    if (appVersion == null)
+                        appVersion = new UpdateClient.UpdateClientService(UpdateMechanisms.UpdateMechanismMap.GetUpdateMechanismName(), _MechanismType.ToString(), TALTANOR.Common.CommonResources.Market);
                     GetValueResponse = appVersion.PingApplication();
                 }
                 catch
@@ -213,9 +215,9 @@ namespace TALTANOR.Update
                     this.State = UpdateState.Idle;
                 }
             }
-            catch (Exception)
+            catch (Exception ex)
             {
-                throw new InternetNotAvailableException(UpdateResources.NoInternetMsg);
+                throw new InternetNotAvailableException(UpdateResources.NoInternetMsg, ex);
             }
         }
 
@@ -225,6 +227,11 @@ namespace TALTANOR.Update
 
             if (string.IsNullOrEmpty(result))
             {
+                if (m_updateFailed != null)
+                {
+                    m_updateFailed(this, new UpdateEventArgs.UpdateFailedEventArgs(new InvalidOperationException(AppResources.ResourceStrings.NullResponseMessage()), this.State, "", PayloadType.ServiceFile));
+                }
+                State = UpdateState.CleanningUp;
                 return;
             }
 

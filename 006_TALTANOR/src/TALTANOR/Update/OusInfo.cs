@@ -16,9 +16,9 @@ namespace TALTANOR.Update
 
         static string[] OUS_CONFIGURATION_URL = 
         {
-            "http://www3.updates.example/GetLatestHub.asmx",
-            "http://www3.updates.example/GetLatestHubBeta.asmx",
-            "http://www3.updates.example/GetLatestHubRD.asmx"
+            "https://www3.updates.example/GetLatestHub.asmx",
+            "https://www3.updates.example/GetLatestHubBeta.asmx",
+            "https://www3.updates.example/GetLatestHubRD.asmx"
         };
 
         private string _BundleName;
@@ -126,9 +126,6 @@ namespace TALTANOR.Update
                XmlSerializer fileSerializer = new XmlSerializer(typeof(OusInfo));
                fileSerializer.Serialize(file, this);
                
-            }
-            catch
-            {
             }
             finally
             {
@@ -319,13 +316,17 @@ namespace TALTANOR.Update
                     processRemoteUpdate.Kill();
                 }
                 catch { }
+                processRemoteUpdate.Dispose();
                 return CreateError(new TimeoutException("Remote Update did not respond in a timely fashion."));
             }
+            processRemoteUpdate.Dispose();
 
             try
             {
                 string retFile = Path.Combine(responseFile, CommonResources.OUSInfo);
                 OusInfo OUSInfo = OusInfo.LoadOusInfo(retFile);
+                if (OUSInfo == null)
+                    return CreateError(new InvalidDataException("No readable OUS reply in " + retFile));
                 if (OUSInfo.ReturnedErrro)
                     return CreateError(new Exception(OUSInfo.ServerMessage));
                 else if (OUSInfo.DisplayOUSMessage)
@@ -381,6 +382,7 @@ namespace TALTANOR.Update
                 }
             }            
             processRemoteUpdate.Start();
+            processRemoteUpdate.Dispose();
         }
 
 

@@ -129,6 +129,11 @@ namespace TALTANOR.Update
         {
             get
             {
+                // A version set from fewer parts keeps -1 in the parts it lacks.
+                if (versionInfo.Build < 0)
+                    return new Version(versionInfo.Major, versionInfo.Minor);
+                if (versionInfo.Revision < 0)
+                    return new Version(versionInfo.Major, versionInfo.Minor, versionInfo.Build);
                 return new Version(
                     versionInfo.Major,
                     versionInfo.Minor,

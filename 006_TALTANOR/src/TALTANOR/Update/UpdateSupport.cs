@@ -56,5 +56,10 @@ namespace TALTANOR.Update
             : base(message)
         {
         }
+
+        public InternetNotAvailableException(string message, Exception innerException)
+            : base(message, innerException)
+        {
+        }
     }
 }

@@ -24,7 +24,7 @@ namespace TALTANOR.Update
         protected string _activationMethod = "m";
         private WebCtrl _webCtrl;
         private Uri _verInfoUri;
-        private string _lockKey1 = "someKeyLock";
+        private object _lockKey1 = new object();
         private IUpdate _currentUpdate = null;
         private IUpdateEx _currentUpdateEx = null;          
         private IUpdateEx _currentDevUpdateEx = null;       
@@ -204,6 +204,8 @@ namespace TALTANOR.Update
                 {
                     updatePath = Updater.EnsureCommonAppDataFolder();
                 }
+                if (string.IsNullOrEmpty(updatePath))
+                    updatePath = Updater.EnsureCommonAppDataFolder();
 
                 if (!Directory.Exists(updatePath))
                     Directory.CreateDirectory(updatePath);
@@ -500,6 +502,7 @@ namespace TALTANOR.Update
 
                 this._webCtrl.RemoveDownloadProgressChanged(new WebCtrl.DownloadProgressChanged(WebCtrl_dlPercentChanged));
                 this._webCtrl.RemoveDownloading(new WebCtrl.Downloading(WebCtrl_dlBegin));
+                this._webCtrl.RemoveDownloadStringComplete(new WebCtrl.DownloadStringComplete(WebCtrl_dlStringComplete));
                 this._webCtrl.RemoveDownloadFileComplete(new WebCtrl.DownloadFileComplete(WebCtrl_dlFileComplete));
                 this._webCtrl.RemoveDownloadCancel(new WebCtrl.DownloadCancel(WebCtrl_dlCancelled));
                 this._webCtrl.RemoveDownloadFailed(new WebCtrl.DownloadFailed(WebCtrl_dlFailed));

@@ -46,11 +46,22 @@ namespace TALTANOR.Update
         // IsBusy only reflects the latest client.
         this.InitializeWebClient();
         // On a background thread the download runs synchronously and the completion handler is
-        // raised directly on that thread, carrying the flag; the asynchronous path raises it with
-        // the flag left unset.
+        // raised directly on that thread; both paths carry the flag.
         if (Thread.CurrentThread.IsBackground)
         {
-          string results = this.webClient.DownloadString(uri);
+          string results;
+          try
+          {
+            results = this.webClient.DownloadString(uri);
+          }
+          catch (WebException ex)
+          {
+            if (this.downloadFailed != null)
+            {
+              this.downloadFailed(this, new EventArgs(), ex);
+            }
+            return;
+          }
           if (this.downloadStringComplete != null)
           {
             WebCtrlDLStringCompleteEventArgs e = new WebCtrlDLStringCompleteEventArgs();
@@ -60,7 +71,7 @@ namespace TALTANOR.Update
         }
         else
         {
-          this.webClient.DownloadStringAsync(uri);
+          this.webClient.DownloadStringAsync(uri, fromCheckComplete);
           this.OnDownloading();
         }
       }
@@ -135,8 +146,9 @@ namespace TALTANOR.Update
       this.webClient.Timeout = 200000;
       AssemblyName name = Assembly.GetExecutingAssembly().GetName();
       this.webClient.Headers.Add(HttpRequestHeader.UserAgent, name.Name);
-      // Runs once per new client, so the address-change handler is added again with every request
-      // and fires once per registration.
+      // Runs once per new client; the earlier registration is removed first, so the address-change
+      // handler stays registered once.
+      NetworkChange.NetworkAddressChanged -= new NetworkAddressChangedEventHandler(this.NetworkChange_NetworkAddressChanged);
       NetworkChange.NetworkAddressChanged += new NetworkAddressChangedEventHandler(this.NetworkChange_NetworkAddressChanged);
       this.webClient.DownloadStringCompleted += new DownloadStringCompletedEventHandler(this.WebClient_DownloadStringCompleted);
       this.webClient.DownloadFileCompleted += new System.ComponentModel.AsyncCompletedEventHandler(this.WebClient_DownloadFileCompleted);
@@ -183,21 +195,17 @@ namespace TALTANOR.Update
           request.UserAgent = name.Name;
           request.KeepAlive = false;
           request.Timeout = 0x2710;
+          response = (HttpWebResponse) request.GetResponse();
         }
-        // Runs after either branch, so it sends the slow retry when the fast probe failed and
-        // sends the fast request a second time when it succeeded.
-        response = (HttpWebResponse) request.GetResponse();
         return true;
       }
       catch (Exception)
       {
-        // A background thread is always treated as connected; the prompt's answer is discarded
-        // here, so the download goes ahead either way.
+        // On a background thread the prompt's answer decides too.
         if (Thread.CurrentThread.IsBackground)
         {
-          this.hasConnection = true;
-          this.ConfirmContinueWithoutConnection();
-          return true;
+          this.hasConnection = this.ConfirmContinueWithoutConnection();
+          return this.hasConnection;
         }
         // On the UI thread the user's answer decides, but only the first time: after the warning
         // has been shown once, every later failure returns true without asking.
@@ -262,9 +270,10 @@ namespace TALTANOR.Update
       }
       else if (this.downloadStringComplete != null)
       {
-        // Async completions always carry fresh event args, so UpdateCheckComplete is false on this
-        // path.
-        this.downloadStringComplete(this, new WebCtrlDLStringCompleteEventArgs(), e.Result);
+        // The flag comes back as the download's user state.
+        WebCtrlDLStringCompleteEventArgs args = new WebCtrlDLStringCompleteEventArgs();
+        args.UpdateCheckComplete = e.UserState is bool && (bool) e.UserState;
+        this.downloadStringComplete(this, args, e.Result);
       }
     }
 
