@@ -68,10 +68,11 @@ namespace TALTANOR.Viewer.XMLCodesViewer
             {
                 ImageSource ret;
                 Assembly thisAssembly = Assembly.GetExecutingAssembly();
-                Stream resourceStream =
+                // The Icon and its stream are disposed once converted; only the returned
+                // ImageSource is kept.
+                using (Stream resourceStream =
                     thisAssembly.GetManifestResourceStream(
-                        "TALTANOR.Viewer.XMLCodesViewer.Images.codeview_32x32.ico");
-                // The Icon is disposed once converted; only the returned ImageSource is kept.
+                        "TALTANOR.Viewer.XMLCodesViewer.Images.codeview_32x32.ico"))
                 using (Icon productIcon = new Icon(resourceStream))
                 {
                     ret = CommonUtilities.IconToImageSource(productIcon);

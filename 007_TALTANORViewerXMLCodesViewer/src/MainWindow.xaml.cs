@@ -225,8 +225,8 @@ namespace TALTANOR.Viewer.XMLCodesViewer
             // program icon
             Assembly thisAssembly = Assembly.GetExecutingAssembly();
 
-            Stream resourceStream = thisAssembly.GetManifestResourceStream(
-                "TALTANOR.Viewer.XMLCodesViewer.Images.codeview_32x32.ico");
+            using (Stream resourceStream = thisAssembly.GetManifestResourceStream(
+                "TALTANOR.Viewer.XMLCodesViewer.Images.codeview_32x32.ico"))
             using (System.Drawing.Icon productIcon = new System.Drawing.Icon(resourceStream))
             {
                 Icon = CommonUtilities.IconToImageSource(productIcon);
@@ -366,7 +366,8 @@ namespace TALTANOR.Viewer.XMLCodesViewer
         {
             try
             {
-                if (Process.GetProcessesByName("TALTANOR.Viewer.XMLCodesViewer").Count().Equals(0))
+                // This viewer's own process is counted, so one means no other viewer is running.
+                if (Process.GetProcessesByName("TALTANOR.Viewer.XMLCodesViewer").Count() <= 1)
                 {
                     // Subtracting 30 offsets the 30 that LoadWindowsSettings adds when it restores
                     // a normal window.

@@ -19,9 +19,9 @@ namespace TALTANOR.Viewer.XMLCodesViewer
                 InitializeComponent();
 
                 Assembly thisAssembly = Assembly.GetExecutingAssembly();
-                Stream resourcestream =
+                using (Stream resourcestream =
                     thisAssembly.GetManifestResourceStream(
-                        "TALTANOR.Viewer.XMLCodesViewer.Images.codeview_32x32.ico");
+                        "TALTANOR.Viewer.XMLCodesViewer.Images.codeview_32x32.ico"))
                 using (Icon productIcon = new Icon(resourcestream))
                 {
                     Icon = CommonUtilities.IconToImageSource(productIcon);

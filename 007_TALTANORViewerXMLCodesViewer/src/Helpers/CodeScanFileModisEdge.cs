@@ -238,7 +238,7 @@ namespace TALTANOR.Viewer.XMLCodesViewer.Helpers
                 bool notCompleteBlock = false;
             
                 // parse through each item of code items
-                foreach (var item in _codesItems)
+                foreach (var item in _codesItems ?? new TALTANOR.Common.Item[0])
                 {
                     // Handle single system code scan
                     if (_singleSystemCodeScan)

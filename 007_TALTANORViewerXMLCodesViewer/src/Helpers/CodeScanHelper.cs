@@ -176,7 +176,7 @@ namespace TALTANOR.Viewer.XMLCodesViewer.Helpers
 
         SystemAnalysis systemAnalysis = null;
 
-        foreach (var codesItem in _codesItems)
+        foreach (var codesItem in _codesItems ?? new Item[0])
         {
           if (_codeScanResults.SystemAnalyses.Count.Equals(0))
           {
@@ -408,7 +408,7 @@ namespace TALTANOR.Viewer.XMLCodesViewer.Helpers
         codeScanSectionTitle = string.Format("{0} Codes", _system);
       }
 
-      foreach (Item codeItem in _codesItems)
+      foreach (Item codeItem in _codesItems ?? new Item[0])
       {
         rowCount++;
         // A value containing "memory codes:" marks a memory-type heading row, which starts a new
@@ -457,6 +457,7 @@ namespace TALTANOR.Viewer.XMLCodesViewer.Helpers
           };
 
           table = InitializeTable(2, columnsWithDefinedWidth, codeScanSectionTitle);
+          codeScanSectionTitle = null;
         }
 
         table.RowGroups[0].Rows.Add(new TableRow());
