@@ -29,10 +29,12 @@ namespace Tests
             }
         }
 
-        [Fact]
-        public void HelperStopsRunningAutoStart()
+        [Theory]
+        [InlineData("ShopStreamConnectAutoStart")]
+        [InlineData("ShopStreamConnectAutoStartCopy")]
+        public void HelperStopsRunningAutoStart(string processName)
         {
-            Process autoStart = ProgramRunner.Start("ShopStreamConnectAutoStart");
+            Process autoStart = ProgramRunner.Start("ShopStreamConnectAutoStart", null, "", processName);
             try
             {
                 Assert.False(autoStart.WaitForExit(3000));

@@ -13,9 +13,9 @@ namespace Tests
     {
         internal static string BinDir => AppDomain.CurrentDomain.BaseDirectory;
 
-        internal static Process Start(string name, string workDir = null, string arguments = "")
+        internal static Process Start(string name, string workDir = null, string arguments = "", string processName = null)
         {
-            string runtime = Path.Combine(BinDir, name);
+            string runtime = Path.Combine(BinDir, processName ?? name);
             if (!File.Exists(runtime))
             {
                 File.Copy(ResolveMono(), runtime);

@@ -33,7 +33,9 @@ namespace TALTANOR.Viewer.ScannerDataViewer
                 psi.Verb = "open";
                 psi.ErrorDialog = true;
                 psi.WindowStyle = ProcessWindowStyle.Normal;
-                Process.Start(psi);               
+                Process process = Process.Start(psi);
+                if (process != null)
+                    process.Dispose();
 
             }
             catch(Exception exp)

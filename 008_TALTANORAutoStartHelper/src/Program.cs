@@ -43,9 +43,9 @@ namespace TALTANORAutoStartHelper
                 if (!isTALTANORAutoStartRunning())
                 {
                     Process process = new Process();
-                    // This resolves against the working directory, which may differ from the
-                    // folder holding this executable.
-                    process.StartInfo.FileName = Path.Combine(Environment.CurrentDirectory, SSCAUTOSTART);
+                    // This resolves against the folder holding this executable, whatever the
+                    // working directory.
+                    process.StartInfo.FileName = Path.Combine(AppDomain.CurrentDomain.BaseDirectory, SSCAUTOSTART);
                     process.StartInfo.WindowStyle = ProcessWindowStyle.Hidden;
                     process.Start();
                     return true;
@@ -64,16 +64,22 @@ namespace TALTANORAutoStartHelper
             {
                 if (isTALTANORAutoStartRunning())
                 {
-                    // GetProcessesByName matches the exact process name, while the check above
-                    // matches any name containing it, so this can return true without killing
-                    // anything.
-                    foreach (Process process in Process.GetProcessesByName(SSCAUTOSTART))
+                    // Every process whose name contains the name is stopped, as the check above
+                    // finds it.
+                    foreach (Process process in Process.GetProcesses())
                     {
                         if (process.ProcessName.Contains(SSCAUTOSTART))
                         {
                             // If Kill throws, for example because the process already exited, the
-                            // remaining matches are skipped and the method returns false.
-                            process.Kill();
+                            // remaining matches are still stopped.
+                            try
+                            {
+                                process.Kill();
+                            }
+                            catch (Exception)
+                            {
+
+                            }
                         }
                     }
                     return true;
