@@ -1,12 +1,8 @@
 using System;
 using System.Collections.Generic;
 using System.Collections.ObjectModel;
-using System.Runtime.CompilerServices;
-using System.Security.Cryptography;
-using System.Windows.Forms;
 using DortaTro.XtFramework;
 
-using TALTANOR.Common;
 using TALTANOR.Viewer.Interface;
 
 namespace TALTANOR.Viewer.ScannerDataViewer
@@ -14,7 +10,7 @@ namespace TALTANOR.Viewer.ScannerDataViewer
     /// <summary>
     /// Service to display scan information in the ScannerDataViewer module.
     /// </summary>
-    public class ScannerDataViewerService : TALTANOR.Viewer.Interface.IFileViewerService, IXtServiceProvider, IServiceProvider, IDisposable
+    public class ScannerDataViewerService : IFileViewerService, IXtServiceProvider, IServiceProvider, IDisposable
     {
         #region Private Data
 
@@ -33,12 +29,12 @@ namespace TALTANOR.Viewer.ScannerDataViewer
             m_supportedServices = new List<Type>(1);
             // Only IFileViewerService is offered, and GetService must answer for the same types
             // listed here.
-            m_supportedServices.Add(typeof(TALTANOR.Viewer.Interface.IFileViewerService));
+            m_supportedServices.Add(typeof(IFileViewerService));
         }
         
         #region IFileViewerService Members
 
-        public System.Collections.ObjectModel.ReadOnlyCollection<string> SupportedFileExtensions
+        public ReadOnlyCollection<string> SupportedFileExtensions
         {
             // Builds a new copy on every call so callers cannot change the shared static array.
             // Extensions carry no leading dot.
@@ -49,8 +45,7 @@ namespace TALTANOR.Viewer.ScannerDataViewer
         {
            
             // A new viewer is made per call, and it keeps no state between files.
-            ScannerViewer scnr = new ScannerViewer();
-            scnr.Show(filePath);    
+            new ScannerViewer().Show(filePath);
 
         }
 
@@ -90,7 +85,7 @@ namespace TALTANOR.Viewer.ScannerDataViewer
         {
             // Returns this instance only for the type listed in SupportedServices, and null for
             // any other type or a null argument.
-            if (serviceType == typeof(TALTANOR.Viewer.Interface.IFileViewerService))
+            if (serviceType == typeof(IFileViewerService))
                 return this;
             else
                 return null;

@@ -18,11 +18,11 @@ namespace TALTANOR.Viewer.ScannerDataViewer
             {
                 string programFilesFolder = Environment.GetFolderPath(Environment.SpecialFolder.ProgramFiles);
 
-                string commApp = Path.Combine(programFilesFolder, TALTANOR.Common.CommonResources.CommAppDataFolder);
+                string commApp = Path.Combine(programFilesFolder, CommonResources.CommAppDataFolder);
 
                 // The setting is relative to the install folder, so an absolute value would
                 // replace the Program Files part.
-                string showFileExePath = Path.Combine(commApp, TALTANOR.Viewer.ScannerDataViewer.Properties.Settings.Default.ScannerExePath);
+                string showFileExePath = Path.Combine(commApp, Properties.Settings.Default.ScannerExePath);
 
                 // Embedded quotes are dropped so the path stays one quoted argument, and a null
                 // path becomes an empty quoted argument.
