@@ -28,7 +28,7 @@ namespace AlmeVel.Converter
 	    private LcmStructure.LcmMovieFormat lcmMovieFormatStructure;
 		private LcmStructure.ScannerMovieHeaderFormat scannerMovieHeaderFormatStructure;
         private LcmStructure.ScannerPIDHeaderFormat scannerPIDHeaderFormatStructure;
-        private LcmStructure.ScannnerPIDDataFormat scannnerPIDDataFormatStructure;
+        private LcmStructure.ScannerPIDDataFormat scannerPIDDataFormatStructure;
         private LcmStructure.PIDBytes PIDBytesStructure;
 
         private StringBuilder errorMessage;
@@ -74,10 +74,10 @@ namespace AlmeVel.Converter
         /// </summary>
         /// <param name="filePath">Lcm File Path</param>
         /// <returns> Returns Microscan movie memory stream </returns>
-        public System.IO.MemoryStream ConvertLcmFileToScmMemoryStream(string filePath)
+        public MemoryStream ConvertLcmFileToScmMemoryStream(string filePath)
         {
             // An empty stream is returned if nothing is written.
-            System.IO.MemoryStream m = new System.IO.MemoryStream();
+            MemoryStream m = new MemoryStream();
             try
             {
                 //initializations
@@ -100,7 +100,7 @@ namespace AlmeVel.Converter
                 lcmMovieFormatStructure = new LcmStructure.LcmMovieFormat();
                 scannerMovieHeaderFormatStructure = new LcmStructure.ScannerMovieHeaderFormat();
                 scannerPIDHeaderFormatStructure = new LcmStructure.ScannerPIDHeaderFormat();
-                scannnerPIDDataFormatStructure = new LcmStructure.ScannnerPIDDataFormat();
+                scannerPIDDataFormatStructure = new LcmStructure.ScannerPIDDataFormat();
                 PIDBytesStructure = new LcmStructure.PIDBytes();
 
                 //Read Xml file for PID List details
@@ -187,7 +187,7 @@ namespace AlmeVel.Converter
             }
             catch (Exception exe)
             {
-                errorMessage.AppendLine("Function name : ConvertLcmFileToScmMemoryStream() Error Message : " + exe.Message.ToString());
+                errorMessage.AppendLine("Function name : ConvertLcmFileToScmMemoryStream() Error Message : " + exe.Message);
                 throw;
             }
             // Errors that were rethrown leave this method before this point. The error file is
@@ -233,32 +233,32 @@ namespace AlmeVel.Converter
         /// <returns></returns>
         private byte[] VehicleDescriptionOrAnnotation(byte[] description)
         {
-            description[0] = (byte)79;
+            description[0] = 79;
             description[1] = 0;
-            description[2] = (byte)66;
+            description[2] = 66;
             description[3] = 0;
-            description[4] = (byte)68;
+            description[4] = 68;
             description[5] = 0;
-            description[6] = (byte)73;
+            description[6] = 73;
             description[7] = 0;
-            description[8] = (byte)73;
-            description[10] = (byte)77;
+            description[8] = 73;
+            description[10] = 77;
             description[11] = 0;
-            description[12] = (byte)73;
+            description[12] = 73;
             description[13] = 0;
-            description[14] = (byte)67;
+            description[14] = 67;
             description[15] = 0;
-            description[16] = (byte)82;
+            description[16] = 82;
             description[17] = 0;
-            description[18] = (byte)79;
+            description[18] = 79;
             description[19] = 0;
-            description[20] = (byte)83;
+            description[20] = 83;
             description[21] = 0;
-            description[22] = (byte)67;
+            description[22] = 67;
             description[23] = 0;
-            description[24] = (byte)65;
+            description[24] = 65;
             description[25] = 0;
-            description[26] = (byte)78;
+            description[26] = 78;
 
             return description;
         }
@@ -270,7 +270,7 @@ namespace AlmeVel.Converter
         /// <param name="decoderHeader"></param>
         /// <param name="PIDIDStart"></param>
         /// <param name="filePath">Lcm File Selected</param>
-        private void CreateMicroscanMovieFile(ref System.IO.MemoryStream outPutData, LcmStructure.ReadLcmMovieFormat decoderHeader, int PIDIDStart, string filePath)
+        private void CreateMicroscanMovieFile(ref MemoryStream outPutData, LcmStructure.ReadLcmMovieFormat decoderHeader, int PIDIDStart, string filePath)
         {
             try
             {
@@ -335,7 +335,7 @@ namespace AlmeVel.Converter
                 // from the start of the list. Example: with two ECUs, PIDIDStart is 34 and the old
                 // byte 34 becomes byte 0.
                 byte[] newBinaryDataBytes = new byte[binaryDataBytes.Length - PIDIDStart];
-                System.Buffer.BlockCopy(binaryDataBytes, PIDIDStart, newBinaryDataBytes, 0, newBinaryDataBytes.Length);
+                Buffer.BlockCopy(binaryDataBytes, PIDIDStart, newBinaryDataBytes, 0, newBinaryDataBytes.Length);
                 binaryDataBytes = newBinaryDataBytes;
 
                 // Total bytes one sample frame occupies for all PIDs of this ECU. It is used as
@@ -367,7 +367,7 @@ namespace AlmeVel.Converter
                         // where a PID list begins.
                         PIDIDStart = (int)lcmMovieFormatStructure.PIDListOffsetECU[ecuLCMIndex];
                         byte[] newBinaryDataBytes1 = new byte[originalBinaryDataBytes.Length - PIDIDStart];
-                        System.Buffer.BlockCopy(originalBinaryDataBytes, PIDIDStart, newBinaryDataBytes1, 0, newBinaryDataBytes1.Length);
+                        Buffer.BlockCopy(originalBinaryDataBytes, PIDIDStart, newBinaryDataBytes1, 0, newBinaryDataBytes1.Length);
                         binaryDataBytes = newBinaryDataBytes1;
                         m_allPIDDataLength = GetDataLengthOfAllPIDS(ecuLCMIndex);
                         PIDEId = 0;
@@ -392,7 +392,7 @@ namespace AlmeVel.Converter
             }
             catch (Exception exe)
             {
-                errorMessage.AppendLine("Function name : SaveMovieFile() Error Message : " + exe.Message.ToString());
+                errorMessage.AppendLine("Function name : SaveMovieFile() Error Message : " + exe.Message);
                 throw;
             }
 
@@ -446,7 +446,7 @@ namespace AlmeVel.Converter
                 // The lookup order matters: bit-mapped PIDs first, then the PIDNameDetails table
                 // with up to 6 sub-graph columns, then the bank-sensor table chosen by
                 // isPID13Supported with 2 columns.
-                DataRow[] PIDListID = PIDListDetails.Tables["BITMappedPIDs"].Select("PIDID='" + pidIdString + "'");
+                DataRow[] PIDListID = PIDListDetails.Tables[BITMappedPIDs].Select("PIDID='" + pidIdString + "'");
                 if (PIDListID.Length != 0)
                 {
                     colMaxCount = 0;
@@ -454,7 +454,7 @@ namespace AlmeVel.Converter
                 }
                 else
                 {
-                    DataRow[] PIDDetailsListID = PIDListDetails.Tables["PIDNameDetails"].Select("PIDID='" + pidIdString + "'");
+                    DataRow[] PIDDetailsListID = PIDListDetails.Tables[PIDNameDetails].Select("PIDID='" + pidIdString + "'");
                     if (PIDDetailsListID.Length != 0)
                     {
                         colMaxCount = 6;
@@ -489,7 +489,7 @@ namespace AlmeVel.Converter
             }
             catch (Exception exe)
             {
-                errorMessage.AppendLine("Function name : AddPIDHeaderData() PID ID : " + PIDID + " Error Message : " + exe.Message.ToString());
+                errorMessage.AppendLine("Function name : AddPIDHeaderData() PID ID : " + PIDID + " Error Message : " + exe.Message);
                 throw;
             }
 
@@ -528,7 +528,7 @@ namespace AlmeVel.Converter
             }
             catch (Exception exe)
             {
-                errorMessage.AppendLine("Function name : GetPIDDetails() PID ID : " + PIDID + " Error Message : " + exe.Message.ToString());
+                errorMessage.AppendLine("Function name : GetPIDDetails() PID ID : " + PIDID + " Error Message : " + exe.Message);
                 throw;
             }
         }
@@ -571,7 +571,7 @@ namespace AlmeVel.Converter
                     string primaryUnit = string.Empty;
                     string PIDDataNoOfBytes = colName3;
                     string PIDScaling = colName4 + PIDGraphCount;
-                    string primaryDecimals = "PIDPrimaryDecimals" + PIDGraphCount;
+                    string primaryDecimals = PIDPrimaryDecimals + PIDGraphCount;
 
                     SetPrimaryUnits(PIDID, ref PIDName, primaryUnit, ref PIDDataNoOfBytes, PIDGraphCount, i, primaryUnitValues, ref primaryUnitsTextLength, ref primaryUnits, colName2, dataRows, isDependentPID, ref primaryUnitsValue);
                     // Bit-mapped PIDs take no scaling equation. Other tables take the numbered
@@ -592,7 +592,7 @@ namespace AlmeVel.Converter
                     // The ECU ID is added in hex so that the same PID from different ECUs stays
                     // distinct. Example: "RPM" from ECU 0x10 becomes "RPM[10]". The name is then
                     // padded to the fixed 80-byte field.
-                    Name = DisplayPIDName(dataRows[0][(PIDName)].ToString() + "[" + ECUID[ECUIDCount].ToString("X") + "]");
+                    Name = DisplayPIDName(dataRows[0][PIDName].ToString() + "[" + ECUID[ECUIDCount].ToString("X") + "]");
                     if (Name.Length < 80)
                     {
                         byte[] dummyByteForDisplay = new byte[80 - Name.Length];
@@ -601,8 +601,8 @@ namespace AlmeVel.Converter
 
                     // This byte count drives how many bytes SetPIDDataValue reads per sample for
                     // this header.
-                    PIDValue[PIDHeaderIndex] = Convert.ToInt32(dataRows[0][(PIDDataNoOfBytes)]);
-                    PIDDataNoOfBytesConvert[0] = Convert.ToByte(dataRows[0][(PIDDataNoOfBytes)].ToString());
+                    PIDValue[PIDHeaderIndex] = Convert.ToInt32(dataRows[0][PIDDataNoOfBytes]);
+                    PIDDataNoOfBytesConvert[0] = Convert.ToByte(dataRows[0][PIDDataNoOfBytes].ToString());
 
                     scannerPIDHeaderFormatStructure.ConversionType[PIDHeaderIndex] = ConversionTypeValue(isBitMapped);
                     PIDBytesStructure.PIDDataNoOfBytes[PIDHeaderIndex] = PIDDataNoOfBytesConvert;
@@ -660,7 +660,7 @@ namespace AlmeVel.Converter
                     if (PIDCountLength == PIDGraphCount)
                     {
                         m_testCount = m_abovePID65Count;
-                        m_abovePID65Count = m_testCount += Convert.ToByte(dataRows[0][(colName3)]);
+                        m_abovePID65Count = m_testCount += Convert.ToByte(dataRows[0][colName3]);
                         // The PID counter is the index into the ID list, so it moves only once per
                         // PID, not once per graph.
                         PIDCount += 0x01;
@@ -676,7 +676,7 @@ namespace AlmeVel.Converter
             }
             catch (Exception exe)
             {
-                errorMessage.AppendLine("Function name : GetPIDHeaderDataDetails() PID ID : " + PIDID + " Error Message : " + exe.Message.ToString());
+                errorMessage.AppendLine("Function name : GetPIDHeaderDataDetails() PID ID : " + PIDID + " Error Message : " + exe.Message);
                 throw;
             }
         }
@@ -760,7 +760,7 @@ namespace AlmeVel.Converter
             }
             catch (Exception exe)
             {
-                errorMessage.AppendLine("Function name : PIDHeaderInformations() Error Message : " + exe.Message.ToString());
+                errorMessage.AppendLine("Function name : PIDHeaderInformations() Error Message : " + exe.Message);
                 throw;
             }
             return pIDHeaderValue;
@@ -777,7 +777,7 @@ namespace AlmeVel.Converter
         /// <returns></returns>
         private byte[] PIDDatasWithSamples(byte PIDID, int PIDHeaderIndex, bool isBitMapped, int PIDNameCount)
         {
-            scannnerPIDDataFormatStructure.SampleCount = lcmMovieFormatStructure.SampleCount;
+            scannerPIDDataFormatStructure.SampleCount = lcmMovieFormatStructure.SampleCount;
             byte[] PIDDatas = new byte[(4 * lcmMovieFormatStructure.SampleCount) + (2 * 4)];
             try
             {
@@ -801,7 +801,7 @@ namespace AlmeVel.Converter
             }
             catch (Exception exe)
             {
-                errorMessage.AppendLine("Function name : PIDDatasWithSamples() PID ID : " + PIDID + " Error Message : " + exe.Message.ToString());
+                errorMessage.AppendLine("Function name : PIDDatasWithSamples() PID ID : " + PIDID + " Error Message : " + exe.Message);
                 throw;
             }
             return PIDDatas;
@@ -831,10 +831,10 @@ namespace AlmeVel.Converter
                 {
                     PIDID = binaryDataBytes[count];
                     string pidIdString = "PID0x" + PIDID.ToString("X").Insert(0, "0");
-                    DataRow[] PIDListID = PIDListDetails.Tables["BITMappedPIDs"].Select("PIDID='" + pidIdString + "'");
+                    DataRow[] PIDListID = PIDListDetails.Tables[BITMappedPIDs].Select("PIDID='" + pidIdString + "'");
                     if (PIDListID.Length != 0)
                     {
-                        datalength += Convert.ToInt32(PIDListID[0]["PIDNoOfBytes"]);
+                        datalength += Convert.ToInt32(PIDListID[0][PIDNoOfBytes]);
                         // Records which bank-sensor layout is present. A later 0x1D overrides an
                         // earlier 0x13, and this choice selects the sub-table for bank-dependent
                         // PIDs.
@@ -849,10 +849,10 @@ namespace AlmeVel.Converter
                     }
                     else
                     {
-                        DataRow[] PIDDetailsListID = PIDListDetails.Tables["PIDNameDetails"].Select("PIDID='" + pidIdString + "'");
+                        DataRow[] PIDDetailsListID = PIDListDetails.Tables[PIDNameDetails].Select("PIDID='" + pidIdString + "'");
                         if (PIDDetailsListID.Length != 0)
                         {
-                            datalength += Convert.ToInt32(PIDDetailsListID[0]["PIDNoOfBytes"]);
+                            datalength += Convert.ToInt32(PIDDetailsListID[0][PIDNoOfBytes]);
                         }
                         else
                         {
@@ -868,7 +868,7 @@ namespace AlmeVel.Converter
                             DataRow[] PIDDetailsSubListID = PIDListDetails.Tables[type].Select("PIDID='" + pidIdString + "'");
                             if (PIDDetailsSubListID.Length != 0)
                             {
-                                datalength += Convert.ToInt32(PIDDetailsSubListID[0]["PIDNoOfBytes"]);
+                                datalength += Convert.ToInt32(PIDDetailsSubListID[0][PIDNoOfBytes]);
                             }
                         }
                     }
@@ -877,7 +877,7 @@ namespace AlmeVel.Converter
             }
             catch (Exception exe)
             {
-                errorMessage.AppendLine("Function name : GetDataLengthOfAllPIDS() PID ID : " + PIDID + " Error Message : " + exe.Message.ToString());
+                errorMessage.AppendLine("Function name : GetDataLengthOfAllPIDS() PID ID : " + PIDID + " Error Message : " + exe.Message);
                 throw;
             }
             return datalength;
@@ -920,7 +920,7 @@ namespace AlmeVel.Converter
             }
             catch (Exception exe)
             {
-                errorMessage.AppendLine("Function name : GetScalingValue() PID ID : " + PIDID + " Error Message : " + exe.Message.ToString());
+                errorMessage.AppendLine("Function name : GetScalingValue() PID ID : " + PIDID + " Error Message : " + exe.Message);
                 throw;
             }
             return (float)calculatedValue;
@@ -943,14 +943,14 @@ namespace AlmeVel.Converter
             try
             {
                 // The block length is 4 bytes per sample plus the 8-byte block header.
-                int dataLength = Convert.ToInt32(scannnerPIDDataFormatStructure.SampleCount) * 4 + (2 * 4);
-                scannnerPIDDataFormatStructure.DataLength = Convert.ToUInt32(dataLength);
+                int dataLength = Convert.ToInt32(scannerPIDDataFormatStructure.SampleCount) * 4 + (2 * 4);
+                scannerPIDDataFormatStructure.DataLength = Convert.ToUInt32(dataLength);
                 byte PIDGraphcount = 0x00;
 
                 // The block header goes at index 0. Sample writes then pre-increment from index 7.
                 SetPIDDatas(PIDGraphcount, ref updateCount, ref PIDDatas, true);
 
-                int sampleLength = Convert.ToInt32(scannnerPIDDataFormatStructure.SampleCount);
+                int sampleLength = Convert.ToInt32(scannerPIDDataFormatStructure.SampleCount);
                 for (int i = 0; i < sampleLength; i++)
                 {
                     if (isBitMapped)
@@ -980,7 +980,7 @@ namespace AlmeVel.Converter
             }
             catch (Exception exe)
             {
-                errorMessage.AppendLine("Function name : DataFramingForPID() PID ID : " + PIDID + " Error Message : " + exe.Message.ToString());
+                errorMessage.AppendLine("Function name : DataFramingForPID() PID ID : " + PIDID + " Error Message : " + exe.Message);
                 throw;
             }
         }
@@ -1037,7 +1037,7 @@ namespace AlmeVel.Converter
             }
             catch (Exception exe)
             {
-                errorMessage.AppendLine("Function name : DisplayPIDName() Error Message : " + exe.Message.ToString());
+                errorMessage.AppendLine("Function name : DisplayPIDName() Error Message : " + exe.Message);
                 throw;
             }
             return CommonMethods.ConvertStringToByteArray(bytValue);
@@ -1154,7 +1154,7 @@ namespace AlmeVel.Converter
                     }
                         catch (IndexOutOfRangeException ioor)
                         {
-                            errorMessage.AppendLine("Function name : SetPIDDataValue() PID ID : " + PIDID + " Error Message : " + ioor.Message.ToString() + "LCM Movie Data is less than Sample Count");
+                            errorMessage.AppendLine("Function name : SetPIDDataValue() PID ID : " + PIDID + " Error Message : " + ioor.Message + "LCM Movie Data is less than Sample Count");
                             valueLength = sampleCount;
                             return;
                         }
@@ -1162,7 +1162,7 @@ namespace AlmeVel.Converter
             }
             catch (Exception exe)
             {
-                errorMessage.AppendLine("Function name : SetPIDDataValue() PID ID : " + PIDID + " Error Message : " + exe.Message.ToString());
+                errorMessage.AppendLine("Function name : SetPIDDataValue() PID ID : " + PIDID + " Error Message : " + exe.Message);
                 throw;
             }
         }
@@ -1238,7 +1238,7 @@ namespace AlmeVel.Converter
                         // This counts the non-empty numbered byte-count columns from 2 up to
                         // colMaxCount. Example: with PIDNoOfBytes2 and 3 filled and 4 empty, it
                         // counts 2 extra headers and PIDCountLength is 3.
-                        while (!string.IsNullOrEmpty(dataRows[0][(colName3 + nameCount)].ToString()))
+                        while (!string.IsNullOrEmpty(dataRows[0][colName3 + nameCount].ToString()))
                         {
                             m_PIDHeaderCount += 1;
                             if (nameCount == colMaxCount)
@@ -1265,7 +1265,7 @@ namespace AlmeVel.Converter
             }
             catch (Exception exe)
             {
-                errorMessage.AppendLine("Function name : BitMappedGraphDetails() PID ID : " + PIDID + " Error Message : " + exe.Message.ToString());
+                errorMessage.AppendLine("Function name : BitMappedGraphDetails() PID ID : " + PIDID + " Error Message : " + exe.Message);
                 throw;
             }
         }
@@ -1314,7 +1314,7 @@ namespace AlmeVel.Converter
             }
             catch (Exception exe)
             {
-                errorMessage.AppendLine("Function name : CheckPID55to58And6to9() PID ID : " + PIDID + " Error Message : " + exe.Message.ToString());
+                errorMessage.AppendLine("Function name : CheckPID55to58And6to9() PID ID : " + PIDID + " Error Message : " + exe.Message);
                 throw;
             }
             return result;
@@ -1449,7 +1449,7 @@ namespace AlmeVel.Converter
                         primaryUnits = new ushort[primaryUnitValues.Length];
                         for (int i = 0; i < primaryUnitValues.Length; i++)
                         {
-                            primaryUnits[i] = Convert.ToUInt16(primaryUnitValues[i]);
+                            primaryUnits[i] = primaryUnitValues[i];
                         }
 
                         int primaryUnitsCountOfPIDDependent = 0X06;
@@ -1465,7 +1465,7 @@ namespace AlmeVel.Converter
             }
             catch (Exception exe)
             {
-                errorMessage.AppendLine("Function name : SetPrimaryUnits() PID ID : " + PIDID + " Error Message : " + exe.Message.ToString());
+                errorMessage.AppendLine("Function name : SetPrimaryUnits() PID ID : " + PIDID + " Error Message : " + exe.Message);
                 throw;
             }
         }
@@ -1485,11 +1485,11 @@ namespace AlmeVel.Converter
                 byte data = 0;
                 try
                 {
-                    data = Convert.ToByte(binaryDataBytes[count += 1]);
+                    data = binaryDataBytes[count += 1];
                 }
                 catch (IndexOutOfRangeException ioor)
                 {
-                    errorMessage.AppendLine("Function name : CheckPIDBitValue() PID ID : " + PIDID + " Error Message : " + ioor.Message.ToString() + "LCM Movie Data is less than Sample Count");
+                    errorMessage.AppendLine("Function name : CheckPIDBitValue() PID ID : " + PIDID + " Error Message : " + ioor.Message + "LCM Movie Data is less than Sample Count");
                     valueLength = sampleCount;
                     return;
                 }
@@ -1689,7 +1689,7 @@ namespace AlmeVel.Converter
             }
             catch (Exception exe)
             {
-                errorMessage.AppendLine("Function name : CheckPIDBitValue() PID ID : " + PIDID + " Error Message : " + exe.Message.ToString());
+                errorMessage.AppendLine("Function name : CheckPIDBitValue() PID ID : " + PIDID + " Error Message : " + exe.Message);
                 throw;
             }
 
@@ -1729,7 +1729,7 @@ namespace AlmeVel.Converter
             }
             catch (Exception exe)
             {                
-                errorMessage.AppendLine("Function name : SetPrimaryUnits() Error Message : " + exe.Message.ToString());
+                errorMessage.AppendLine("Function name : SetPrimaryUnits() Error Message : " + exe.Message);
                 throw;
             }
         }
@@ -1769,7 +1769,7 @@ namespace AlmeVel.Converter
             }
             catch (Exception exe)
             {
-                errorMessage.AppendLine("Function name : SetPIDDatas() Error Message : " + exe.Message.ToString());
+                errorMessage.AppendLine("Function name : SetPIDDatas() Error Message : " + exe.Message);
                 throw;
             }
         }
@@ -1783,9 +1783,9 @@ namespace AlmeVel.Converter
             try
             {
                 byte[] dataLengthArray = new byte[4];
-                int dataLength = Convert.ToInt32(scannnerPIDDataFormatStructure.DataLength);
+                int dataLength = Convert.ToInt32(scannerPIDDataFormatStructure.DataLength);
                 byte[] sampleCountArray = new byte[4];
-                int sampleCount = Convert.ToInt32(scannnerPIDDataFormatStructure.SampleCount);
+                int sampleCount = Convert.ToInt32(scannerPIDDataFormatStructure.SampleCount);
 
                 // Splits both values into bytes, least significant first. Example: 408 gives 98 01
                 // 00 00.
@@ -1824,7 +1824,7 @@ namespace AlmeVel.Converter
             }
             catch (Exception exe)
             {
-                errorMessage.AppendLine("Function name : SetPIDHeaderDatas() Error Message : " + exe.Message.ToString());
+                errorMessage.AppendLine("Function name : SetPIDHeaderDatas() Error Message : " + exe.Message);
                 throw;
             }
 
@@ -1931,7 +1931,7 @@ namespace AlmeVel.Converter
             }
             catch (Exception exe)
             {
-                errorMessage.AppendLine("Function name : IncrementPIDDataCount() PID ID : " + PIDID + " Error Message : " + exe.Message.ToString());
+                errorMessage.AppendLine("Function name : IncrementPIDDataCount() PID ID : " + PIDID + " Error Message : " + exe.Message);
                 throw;
             }
         }
@@ -1998,7 +1998,7 @@ namespace AlmeVel.Converter
             }
             catch (Exception exe)
             {
-                errorMessage.AppendLine("Function name : CheckTotalGraphstoDraw() PID ID : " + PIDID + " Error Message : " + exe.Message.ToString());
+                errorMessage.AppendLine("Function name : CheckTotalGraphstoDraw() PID ID : " + PIDID + " Error Message : " + exe.Message);
                 throw;
             }
         }
@@ -2063,7 +2063,7 @@ namespace AlmeVel.Converter
             }
             catch (Exception exe)
             {
-                errorMessage.AppendLine("Function name : SetPIDGraphCount() PID ID : " + PIDID + " Error Message : " + exe.Message.ToString());
+                errorMessage.AppendLine("Function name : SetPIDGraphCount() PID ID : " + PIDID + " Error Message : " + exe.Message);
                 throw;
             }
         }
@@ -2120,7 +2120,7 @@ namespace AlmeVel.Converter
             }
             catch (Exception exe)
             {
-                errorMessage.AppendLine("Function name : CheckDependedntGraphs() PID ID : " + PIDID + " Error Message : " + exe.Message.ToString());
+                errorMessage.AppendLine("Function name : CheckDependedntGraphs() PID ID : " + PIDID + " Error Message : " + exe.Message);
                 throw;
             }
             return dependentGraphs;
@@ -2138,7 +2138,7 @@ namespace AlmeVel.Converter
             {
                 // The support byte sits right after the current offset. Bit i set means graph i is
                 // present.
-                byte dataForBools = Convert.ToByte(binaryDataBytes[count += 1]);
+                byte dataForBools = binaryDataBytes[count += 1];
 
                 int numberOfGraphsAvailable = 0;
                 switch (PIDID)
@@ -2207,7 +2207,7 @@ namespace AlmeVel.Converter
             }
             catch (Exception exe)
             {
-                errorMessage.AppendLine("Function name : CheckPIDGraphCount() PID ID : " + PIDID + " Error Message : " + exe.Message.ToString());
+                errorMessage.AppendLine("Function name : CheckPIDGraphCount() PID ID : " + PIDID + " Error Message : " + exe.Message);
                 throw;
             }
             

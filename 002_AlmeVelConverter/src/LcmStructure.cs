@@ -101,7 +101,7 @@ namespace AlmeVel.Converter
         /// <summary>
         /// The head of each PID data block.
         /// </summary>
-        public struct ScannnerPIDDataFormat
+        public struct ScannerPIDDataFormat
         {
             public uint DataLength;
             public uint SampleCount;
