@@ -5,7 +5,7 @@ using System.IO;
 using System.Timers;
 using System.Management;
 using Dortatro.Diagnostics.ShopStreamConnectAutoStart;
-using fn7CamEQiwaMNivoQ0;
+using App.Startup;
 
 namespace App.DeviceWatch
 {
@@ -20,7 +20,7 @@ namespace App.DeviceWatch
         /// Count of WMI arrival events gathered since the timer last fired; reset to zero when the
         /// timer elapses.
         /// </summary>
-        int driveEcounter = 0;
+        int driveEventCounter = 0;
 
         /// <summary>
         /// Debounce window: arrival events within two seconds of the first one collapse into a
@@ -349,9 +349,9 @@ namespace App.DeviceWatch
                 // The timer is turned off first so it fires once per burst of events; the next
                 // arrival event turns it on again.
                 timer.Enabled = false;
-                AttachedDevicesEventLog("LockObj Elapsed " + driveEcounter + " effective time interval: " + timer.Interval);
+                AttachedDevicesEventLog("LockObj Elapsed " + driveEventCounter + " effective time interval: " + timer.Interval);
                 {
-                    driveEcounter = 0;
+                    driveEventCounter = 0;
                     // Up to three retries give a newly mounted volume time to become ready and
                     // show its label.
                     DriveCheckDelayed(3);
@@ -370,7 +370,7 @@ namespace App.DeviceWatch
             {
                 // The first event of a burst stamps the start time; later ones only update the
                 // elapsed difference.
-                if (driveEcounter == 0)
+                if (driveEventCounter == 0)
                 {
                     InitialDeviceEvent = DateTime.Now;
                 }
@@ -378,7 +378,7 @@ namespace App.DeviceWatch
                 {
                     difference = DateTime.Now - InitialDeviceEvent;
                 }
-                driveEcounter++;
+                driveEventCounter++;
 
                 // Enabling an already running timer is skipped so later events in a burst do not
                 // postpone the check.
@@ -394,7 +394,7 @@ namespace App.DeviceWatch
         /// </summary>
         /// <param name="sender"></param>
         /// <param name="args"></param>
-        void HandleRemovedEvent(object sender, EventArrivedEventArgs args)
+        void HandleModifiedEvent(object sender, EventArrivedEventArgs args)
         {
             // Bound to modification events; it only drops drives that are no longer present and
             // never reports new ones.
@@ -410,7 +410,7 @@ namespace App.DeviceWatch
         /// </summary>
         /// <param name="sender"></param>
         /// <param name="args"></param>
-        void HandleEvent(object sender, EventArrivedEventArgs args)
+        void HandleDeletedEvent(object sender, EventArrivedEventArgs args)
         {
             AttachedDevicesEventLog("platform event arrived sent");
             // Zero retries: one pass with no sleep; the lock keeps it apart from the timer's search.
@@ -466,11 +466,11 @@ namespace App.DeviceWatch
 
             ArrivalWatchSpec modificationQuery = new ArrivalWatchSpec();
             modificationQuery.SetQuery("__InstanceModificationEvent");
-            modificationQuery.SetHandler(HandleRemovedEvent);
+            modificationQuery.SetHandler(HandleModifiedEvent);
 
             ArrivalWatchSpec deletionQuery = new ArrivalWatchSpec();
             deletionQuery.SetQuery("__InstanceDeletionEvent");
-            deletionQuery.SetHandler(HandleEvent);
+            deletionQuery.SetHandler(HandleDeletedEvent);
 
             ArrivalWatchSpec[] devicesWMIStringQuery = new ArrivalWatchSpec[] { creationQuery, modificationQuery, deletionQuery };
 

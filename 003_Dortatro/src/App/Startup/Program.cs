@@ -3,7 +3,6 @@ using System.Diagnostics;
 using System.Windows.Forms;
 using System.Threading;
 using Dortatro.Diagnostics.ShopStreamConnectAutoStart;
-using fn7CamEQiwaMNivoQ0;
 
 namespace App.Startup
 {
@@ -21,7 +20,7 @@ namespace App.Startup
                 {
                     return;
                 }
-                System.Threading.Thread.Sleep(10000);
+                Thread.Sleep(10000);
             }
         }
 

@@ -1,10 +1,10 @@
 namespace Dortatro.Diagnostics.ShopStreamConnectAutoStart
 {
-    using global::MJ3RfOIspXfqtcIaQs;
-    using global::System;
-    using global::System.ComponentModel;
-    using global::System.Drawing;
-    using global::System.Windows.Forms;
+    using MJ3RfOIspXfqtcIaQs;
+    using System;
+    using System.ComponentModel;
+    using System.Drawing;
+    using System.Windows.Forms;
 
     /// <summary>
     /// Hidden host form. It is never shown and takes no input.

@@ -1,7 +1,7 @@
 namespace Dortatro.Diagnostics.ShopStreamConnectAutoStart
 {
-    using global::System;
-    using global::System.Xml.Serialization;
+    using System;
+    using System.Xml.Serialization;
 
     /// <summary>
     /// One entry in the device list. The name is matched case-insensitively against cleaned volume
@@ -9,22 +9,22 @@ namespace Dortatro.Diagnostics.ShopStreamConnectAutoStart
     /// </summary>
     public class Device
     {
-        [global::System.Xml.Serialization.XmlAttribute]
+        [XmlAttribute]
         public string name;
 
-        [global::System.Xml.Serialization.XmlAttribute]
+        [XmlAttribute]
         public string type;
 
-        [global::System.Xml.Serialization.XmlAttribute]
+        [XmlAttribute]
         public string path;
 
-        [global::System.Xml.Serialization.XmlAttribute]
+        [XmlAttribute]
         public string image;
 
-        [global::System.Xml.Serialization.XmlAttribute]
+        [XmlAttribute]
         public int selectedindex;
 
-        [global::System.Xml.Serialization.XmlAttribute]
+        [XmlAttribute]
         public int unselectedindex;
 
         public Device()

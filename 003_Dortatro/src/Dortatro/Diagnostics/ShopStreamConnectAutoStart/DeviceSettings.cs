@@ -1,26 +1,26 @@
 namespace Dortatro.Diagnostics.ShopStreamConnectAutoStart
 {
-    using global::ComponentAce.Compression.ZipForge;
-    using global::MJ3RfOIspXfqtcIaQs;
-    using global::System;
-    using global::System.IO;
-    using global::System.Xml.Serialization;
+    using ComponentAce.Compression.ZipForge;
+    using MJ3RfOIspXfqtcIaQs;
+    using System;
+    using System.IO;
+    using System.Xml.Serialization;
 
     /// <summary>
     /// XML-serialised settings. A single shared instance is filled from the extracted archive.
     /// </summary>
-    [global::System.Xml.Serialization.XmlRoot("DeviceSettings", IsNullable = false)]
+    [XmlRoot("DeviceSettings", IsNullable = false)]
     public class DeviceSettings
     {
         private static readonly DeviceSettings settings;
 
-        [global::System.Xml.Serialization.XmlAttribute]
+        [XmlAttribute]
         public string market;
-        [global::System.Xml.Serialization.XmlAttribute]
+        [XmlAttribute]
         public string version;
-        [global::System.Xml.Serialization.XmlArray("DeviceTypes")]
+        [XmlArray("DeviceTypes")]
         public DeviceType[] DeviceTypes;
-        [global::System.Xml.Serialization.XmlArray("Devices")]
+        [XmlArray("Devices")]
         public Device[] Devices;
 
         private static string unzippedDeviceSettingsFile;

@@ -1,8 +1,8 @@
 namespace Dortatro.Diagnostics.ShopStreamConnectAutoStart
 {
-    using global::MJ3RfOIspXfqtcIaQs;
-    using global::System;
-    using global::System.IO;
+    using MJ3RfOIspXfqtcIaQs;
+    using System;
+    using System.IO;
 
     /// <summary>
     /// Writes only when the log directory already exists. Logging is turned on by creating that

@@ -1,14 +1,14 @@
-namespace fn7CamEQiwaMNivoQ0
+namespace App.Startup
 {
-    using global::App.ProcessCheck;
-    using global::App.DeviceWatch;
-    using global::System;
-    using global::System.Collections.Generic;
-    using global::System.Diagnostics;
-    using global::System.IO;
-    using global::System.Runtime.InteropServices;
-    using global::Dortatro.Diagnostics.ShopStreamConnectAutoStart;
-    using global::MJ3RfOIspXfqtcIaQs;
+    using App.ProcessCheck;
+    using App.DeviceWatch;
+    using System;
+    using System.Collections.Generic;
+    using System.Diagnostics;
+    using System.IO;
+    using System.Runtime.InteropServices;
+    using Dortatro.Diagnostics.ShopStreamConnectAutoStart;
+    using MJ3RfOIspXfqtcIaQs;
 
     /// <summary>
     /// Waits for a platform device to arrive, then starts the probed executable. It requests
@@ -34,7 +34,7 @@ namespace fn7CamEQiwaMNivoQ0
             set { this.executablePath = value; }
         }
 
-        internal void WriteToLog(string message) => global::Dortatro.Diagnostics.ShopStreamConnectAutoStart.Logger.WriteLine(message);
+        internal void WriteToLog(string message) => Logger.WriteLine(message);
 
         internal void IgnoreMessage(string message)
         {
@@ -49,7 +49,7 @@ namespace fn7CamEQiwaMNivoQ0
             this.processProbe = new RunningProcessProbe();
             if (enableLogging)
             {
-                global::Dortatro.Diagnostics.ShopStreamConnectAutoStart.Logger.Reset();
+                Logger.Reset();
                 this.Log = new LogCallback(this.WriteToLog);
             }
             else
