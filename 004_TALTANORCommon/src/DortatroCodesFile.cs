@@ -90,13 +90,13 @@ namespace TALTANOR.Common
 				string fileContent = File.ReadAllText(filePath);
 				string encodingPattern = @"encoding=""([A-Za-z0-9-]+)""";
 				MatchCollection encodingMatches = Regex.Matches(fileContent, encodingPattern);
-				string encodingalue = string.Empty;
+				string encodingValue = string.Empty;
 
 				try
 				{
 					// When no encoding declaration is present, index 0 throws, which routes to the
 					// market-code lookup below.
-					encodingalue = encodingMatches[0].Groups[1].ToString().ToUpper().Trim();
+					encodingValue = encodingMatches[0].Groups[1].ToString().ToUpper().Trim();
 				}
 				catch (ArgumentOutOfRangeException)
 				{
@@ -105,7 +105,7 @@ namespace TALTANOR.Common
 					string pattern = @"SoftwareBuildNumber=""\d+.\d+.\d+.\d+ ([A-Za-z][A-Za-z])""";
 					MatchCollection matches = Regex.Matches(fileContent, pattern);
 					string marketCode = matches[0].Groups[1].ToString().ToUpper().Trim();
-					encodingalue = GetEncoding(marketCode);
+					encodingValue = GetEncoding(marketCode);
 				}
 
 				var serializer = new XmlSerializer(typeof (VDoc));
@@ -115,7 +115,7 @@ namespace TALTANOR.Common
 				namespaces.Add("", "");
 				// Writing in the encoding read from the existing file keeps the saved report in
 				// the charset the scan tool used.
-				using (var stream = new StreamWriter(filePath, false, System.Text.Encoding.GetEncoding(encodingalue)))
+				using (var stream = new StreamWriter(filePath, false, System.Text.Encoding.GetEncoding(encodingValue)))
 				{
 					serializer.Serialize(stream, vdocData, namespaces);
 				}

@@ -327,7 +327,7 @@ namespace TALTANOR.Common
 				if (!_fileInfo.Exists)
 					throw new FileNotFoundException("File not found", this.FullPathName);
 
-				fs = _fileInfo.Open(FileMode.Open, System.IO.FileAccess.Read);
+				fs = _fileInfo.Open(FileMode.Open, FileAccess.Read);
 
 				if (fs == Stream.Null)
 					throw new Exception("Unable to open file stream for read");
@@ -401,7 +401,7 @@ namespace TALTANOR.Common
 				// Make sure we aren't set to Readonly.
 				_fileInfo.Attributes = FileAttributes.Normal;
 
-				fs = _fileInfo.Open(FileMode.Open, System.IO.FileAccess.ReadWrite);
+				fs = _fileInfo.Open(FileMode.Open, FileAccess.ReadWrite);
 
 				if (fs == Stream.Null)
 					return false;
@@ -778,7 +778,7 @@ namespace TALTANOR.Common
 				if (!_fileInfo.Exists)
 					throw new FileNotFoundException("File not found", this.FullPathName);
 
-				fs = _fileInfo.Open(FileMode.Open, System.IO.FileAccess.Read);
+				fs = _fileInfo.Open(FileMode.Open, FileAccess.Read);
 
 				if (fs == Stream.Null)
 					throw new Exception("Unable to open file stream for read");
@@ -797,41 +797,41 @@ namespace TALTANOR.Common
 				int b0, b1, b2;
 
 				// Get file stamp
-				int temp = 0;
-				b0 = (int) modisHeaderBuffer[0];
-				b1 = ((int) modisHeaderBuffer[1]) << 8;
-				b2 = ((int) modisHeaderBuffer[2]) << 16;
-				temp = ((int) modisHeaderBuffer[3]) << 24;
+				int b3 = 0;
+				b0 = modisHeaderBuffer[0];
+				b1 = modisHeaderBuffer[1] << 8;
+				b2 = modisHeaderBuffer[2] << 16;
+				b3 = modisHeaderBuffer[3] << 24;
 				// Bytes are combined with the low byte first. For example, 07 00 00 00 gives 7.
-				df.dwStamp = Convert.ToUInt32(b0 + b1 + b2 + temp);
+				df.dwStamp = Convert.ToUInt32(b0 + b1 + b2 + b3);
 
 				// Get YearIndex
-				b0 = (int) modisHeaderBuffer[4];
-				b1 = ((int) modisHeaderBuffer[5]) << 8;
-				b2 = ((int) modisHeaderBuffer[6]) << 16;
-				temp = ((int) modisHeaderBuffer[7]) << 24;
-				df.yearIdx = Convert.ToInt32(b0 + b1 + b2 + temp);
+				b0 = modisHeaderBuffer[4];
+				b1 = modisHeaderBuffer[5] << 8;
+				b2 = modisHeaderBuffer[6] << 16;
+				b3 = modisHeaderBuffer[7] << 24;
+				df.yearIdx = Convert.ToInt32(b0 + b1 + b2 + b3);
 
 				// Get makerIndex
-				b0 = (int) modisHeaderBuffer[8];
-				b1 = ((int) modisHeaderBuffer[9]) << 8;
-				b2 = ((int) modisHeaderBuffer[10]) << 16;
-				temp = ((int) modisHeaderBuffer[11]) << 24;
-				df.makerIdx= Convert.ToInt32(b0 + b1 + b2 + temp);
+				b0 = modisHeaderBuffer[8];
+				b1 = modisHeaderBuffer[9] << 8;
+				b2 = modisHeaderBuffer[10] << 16;
+				b3 = modisHeaderBuffer[11] << 24;
+				df.makerIdx= Convert.ToInt32(b0 + b1 + b2 + b3);
 
 				// Get testAreaIndex
-				b0 = (int) modisHeaderBuffer[12];
-				b1 = ((int) modisHeaderBuffer[13]) << 8;
-				b2 = ((int) modisHeaderBuffer[14]) << 16;
-				temp = ((int) modisHeaderBuffer[15]) << 24;
-				df.testAreaIdx = Convert.ToInt32(b0 + b1 + b2 + temp);
+				b0 = modisHeaderBuffer[12];
+				b1 = modisHeaderBuffer[13] << 8;
+				b2 = modisHeaderBuffer[14] << 16;
+				b3 = modisHeaderBuffer[15] << 24;
+				df.testAreaIdx = Convert.ToInt32(b0 + b1 + b2 + b3);
 
 				// Get testResultIndex
-				b0 = (int) modisHeaderBuffer[16];
-				b1 = ((int) modisHeaderBuffer[17]) << 8;
-				b2 = ((int) modisHeaderBuffer[18]) << 16;
-				temp = ((int) modisHeaderBuffer[19]) << 24;
-				df.testResultIdx = Convert.ToInt32(b0 + b1 + b2 + temp);
+				b0 = modisHeaderBuffer[16];
+				b1 = modisHeaderBuffer[17] << 8;
+				b2 = modisHeaderBuffer[18] << 16;
+				b3 = modisHeaderBuffer[19] << 24;
+				df.testResultIdx = Convert.ToInt32(b0 + b1 + b2 + b3);
 
 				if (df.yearIdx != MODISFileInfo.NOTATION_FILED_NO_SELECTION)
 				{
@@ -839,9 +839,9 @@ namespace TALTANOR.Common
 					// YearOther, and a negative offset or one not below the current year number
 					// becomes the no-selection text.
 					if (df.yearIdx > 0 &&
-						df.yearIdx < System.DateTime.Now.Year)
+						df.yearIdx < DateTime.Now.Year)
 					{
-						modisHeaderInfo.Year = System.Convert.ToString(MODISFileInfo.MODISFiles_BaseYear
+						modisHeaderInfo.Year = Convert.ToString(MODISFileInfo.MODISFiles_BaseYear
 							+ df.yearIdx);
 					}
 					else if (df.yearIdx == 0)
@@ -850,7 +850,7 @@ namespace TALTANOR.Common
 					}
 					else
 					{
-						modisHeaderInfo.Year = System.Convert.ToString(MODISFileInfo.NOTATION_FILED_NO_SELECTION);
+						modisHeaderInfo.Year = Convert.ToString(MODISFileInfo.NOTATION_FILED_NO_SELECTION);
 					}
 				}
 
@@ -865,7 +865,7 @@ namespace TALTANOR.Common
 					}
 					else
 					{
-						modisHeaderInfo.Make = System.Convert.ToString(MODISFileInfo.NOTATION_FILED_NO_SELECTION);
+						modisHeaderInfo.Make = Convert.ToString(MODISFileInfo.NOTATION_FILED_NO_SELECTION);
 					}
 				}
 
@@ -878,7 +878,7 @@ namespace TALTANOR.Common
 					}
 					else
 					{
-						modisHeaderInfo.TestSensor = System.Convert.ToString(MODISFileInfo.NOTATION_FILED_NO_SELECTION);
+						modisHeaderInfo.TestSensor = Convert.ToString(MODISFileInfo.NOTATION_FILED_NO_SELECTION);
 					}
 				}
 
@@ -891,7 +891,7 @@ namespace TALTANOR.Common
 					}
 					else
 					{
-						modisHeaderInfo.TestConditionResult = System.Convert.ToString(MODISFileInfo.NOTATION_FILED_NO_SELECTION);
+						modisHeaderInfo.TestConditionResult = Convert.ToString(MODISFileInfo.NOTATION_FILED_NO_SELECTION);
 					}
 				}
 			}
@@ -929,7 +929,7 @@ namespace TALTANOR.Common
 				df.dwStamp = 0;
 				df.yearIdx = df.makerIdx = df.testAreaIdx = df.testResultIdx = 0;
 
-				fs = _fileInfo.Open(FileMode.Open, System.IO.FileAccess.ReadWrite);
+				fs = _fileInfo.Open(FileMode.Open, FileAccess.ReadWrite);
 
 				int	headerBlockSize = Marshal.SizeOf(df);
 
@@ -943,12 +943,12 @@ namespace TALTANOR.Common
 				// Get dwStamp
 				int b0, b1, b2;
 
-				int temp = new int();
-				b0 = (int) modisHeaderBuffer[0];
-				b1 = ((int) modisHeaderBuffer[1]) << 8;
-				b2 = ((int) modisHeaderBuffer[2]) << 16;
-				temp = ((int) modisHeaderBuffer[3]) << 24;
-				df.dwStamp = Convert.ToUInt32(b0 + b1 + b2 + temp);
+				int b3 = 0;
+				b0 = modisHeaderBuffer[0];
+				b1 = modisHeaderBuffer[1] << 8;
+				b2 = modisHeaderBuffer[2] << 16;
+				b3 = modisHeaderBuffer[3] << 24;
+				df.dwStamp = Convert.ToUInt32(b0 + b1 + b2 + b3);
 
 				byte[] modisHeaderNewBuffer = new byte[20];
 				// The stamp bytes are copied unchanged, so only the four index fields change.
