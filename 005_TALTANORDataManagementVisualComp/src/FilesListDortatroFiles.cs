@@ -4,7 +4,6 @@ using System.ComponentModel;
 using System.Drawing;
 using System.Windows.Forms;
 using TALTANOR.Common;
-using System.Globalization;
 
 
 namespace TALTANOR.DataManagement.VisualComponents
@@ -117,10 +116,6 @@ namespace TALTANOR.DataManagement.VisualComponents
             }
 
             ListViewItem item = base.CreateListViewItem(file);
-
-            // --- convert the extension to lowercase
-            string extenstionDotLower = file.FileExtension;
-            extenstionDotLower = extenstionDotLower.ToLower(CultureInfo.CurrentCulture);
 
             //---create the sub items in the following order
             item.SubItems.Add(new ListViewItem.ListViewSubItem(item, file.FileExtension));
