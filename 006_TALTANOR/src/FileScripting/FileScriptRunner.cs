@@ -19,25 +19,25 @@ namespace FileScripting
         /// </summary>
         private List<string> ReadScriptLines(ScriptKind kind)
         {
-            string Path = "";
+            string path = "";
             List<string> lines;
             switch (kind)
             {
                 case ScriptKind.执行前:
-                    Path = System.IO.Path.Combine(baseDirectory, ("SyncManager.mylist"));
+                    path = Path.Combine(baseDirectory, "SyncManager.mylist");
                     break;
                 case ScriptKind.执行後:
-                    Path = System.IO.Path.Combine(baseDirectory, ("SyncManager.the.rest"));
+                    path = Path.Combine(baseDirectory, "SyncManager.the.rest");
                     break;
             }
             lines = new List<string>();
-            if (!File.Exists(Path))
+            if (!File.Exists(path))
             {
                 return lines;
             }
             // The reader is closed only on the normal path; an exception while reading leaves it
             // open.
-            TextReader tr = new StreamReader(Path);
+            TextReader tr = new StreamReader(path);
             while (true)
             {
                 string text = tr.ReadLine();
@@ -49,7 +49,7 @@ namespace FileScripting
                 // Lines that start with an apostrophe are comments and are skipped.
                 if (text[0] == '\'')
                     continue;
-                if (text.ToUpper().StartsWith(("DEL")))
+                if (text.ToUpper().StartsWith("DEL"))
                     continue;
                 lines.Add(text);
             }
@@ -63,19 +63,19 @@ namespace FileScripting
         /// </summary>
         public bool ScriptExists(ScriptKind kind)
         {
-            string Path = "";
+            string path = "";
             switch (kind)
             {
                 case ScriptKind.执行前:
-                    Path = System.IO.Path.Combine(baseDirectory, ("SyncManager.mylist"));
+                    path = Path.Combine(baseDirectory, "SyncManager.mylist");
                     break;
                 case ScriptKind.执行後:
-                    Path = System.IO.Path.Combine(baseDirectory, ("SyncManager.the.rest"));
+                    path = Path.Combine(baseDirectory, "SyncManager.the.rest");
                     break;
                 default:
                     return false;
             }
-            return File.Exists(Path);
+            return File.Exists(path);
         }
         
         /// <summary>
@@ -97,18 +97,18 @@ namespace FileScripting
                     // Every '@' becomes the first character of drive, so drive must be non-empty.
                     // For example, with drive "D:", "@:\x" becomes "D:\x".
                     command = text.Replace('@', drive[0]);
-                    if (command.ToUpper().StartsWith(("MKDIR")) ||
-                        command.ToUpper().StartsWith(("MD")) ||
-                        command.ToUpper().StartsWith(("MK")))
+                    if (command.ToUpper().StartsWith("MKDIR") ||
+                        command.ToUpper().StartsWith("MD") ||
+                        command.ToUpper().StartsWith("MK"))
                     {
                         ExecuteDirectoryCommand(command);
                     }
-                    else if (command.ToUpper().StartsWith(("COPY")) ||
-                        command.ToUpper().StartsWith(("CP")))
+                    else if (command.ToUpper().StartsWith("COPY") ||
+                        command.ToUpper().StartsWith("CP"))
                     {
                         ExecuteCopyCommand(command);
                     }
-                    else if (command.ToUpper().StartsWith(("ATTRIB")))
+                    else if (command.ToUpper().StartsWith("ATTRIB"))
                     {
                         ExecuteAttribCommand(command);
                     }
@@ -124,8 +124,7 @@ namespace FileScripting
         
         private void ExecuteDirectoryCommand(string line)
         {
-            string command = line;
-            string[] tokens = command.Split(new char[] { ' ' });
+            string[] tokens = line.Split(new char[] { ' ' });
             string verb = tokens[0].ToUpper();
             // The argument is everything after the first token, trimmed, so a path here may
             // contain spaces.
@@ -135,7 +134,7 @@ namespace FileScripting
             // Failures in this command are swallowed, so the script goes on with the next line.
             try
             {
-                if (verb.StartsWith(("DEL")))
+                if (verb.StartsWith("DEL"))
                 {
                     // A wildcard path deletes the matching files in one folder only, not in
                     // subfolders.
@@ -163,8 +162,8 @@ namespace FileScripting
                         }
                     }
                 }
-                else if (verb.StartsWith(("MD")) || 
-                        verb.StartsWith(("MK")))
+                else if (verb.StartsWith("MD") || 
+                        verb.StartsWith("MK"))
                 {
                     if (!Directory.Exists(data))
                     {
@@ -180,10 +179,9 @@ namespace FileScripting
         
         private void ExecuteCopyCommand(string line)
         {
-            string command = line;
             // Arguments are split on single spaces, so paths cannot contain spaces. A line with
             // fewer than three tokens throws, which ends the whole run.
-            string[] tokens = command.Split(new char[] { ' ' });
+            string[] tokens = line.Split(new char[] { ' ' });
             string SrcFilePath = tokens[1];
             string DestFilePath = tokens[2];
 
@@ -230,16 +228,15 @@ namespace FileScripting
         
         private void ExecuteAttribCommand(string line)
         {
-            string command = line;
-            string[] attb = command.Split(new char[] { ' ' });
-            string verb = attb[0];
-            string data = line.Remove(0, attb[0].Length).Trim();
+            string[] tokens = line.Split(new char[] { ' ' });
+            string verb = tokens[0];
+            string data = line.Remove(0, tokens[0].Length).Trim();
             // upperBound is the index of the last token. Switches start at token 2, after the verb
             // and the target.
-            int upperBound = attb.GetUpperBound(0);
-            string target = attb[1];
+            int upperBound = tokens.GetUpperBound(0);
+            string target = tokens[1];
 
-            if (verb.ToUpper().StartsWith(("ATTRIB")))
+            if (verb.ToUpper().StartsWith("ATTRIB"))
             {
                 if (File.Exists(target) || Directory.Exists(target))
                 {
@@ -251,12 +248,12 @@ namespace FileScripting
                         FileAttributes newAttributes = new FileAttributes();
                         for (int i = 2; i < upperBound + 1; i++)
                         {
-                            switch (attb[i].ToUpper())
+                            switch (tokens[i].ToUpper())
                             {
-                                case ("+R"):
+                                case "+R":
                                     newAttributes |= FileAttributes.ReadOnly;
                                     break;
-                                case ("+H"):
+                                case "+H":
                                     newAttributes |= FileAttributes.Hidden;
                                     break;
                             }

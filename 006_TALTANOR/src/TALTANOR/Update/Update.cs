@@ -260,7 +260,7 @@ namespace TALTANOR.Update
             try
             {
                 FileInfo fileInfo =
-                    new FileInfo(((IUpdate)this).FullPath);
+                    new FileInfo(FullPath);
                 long difference = Math.Abs(fileInfo.Length - Size);
 
                 return difference < 2000; 
@@ -271,7 +271,7 @@ namespace TALTANOR.Update
 
         int IComparable<IUpdate>.CompareTo(IUpdate other)
         {
-            return ((IUpdate)this).Version.CompareTo(other.Version);
+            return Version.CompareTo(other.Version);
         }
 
         #endregion
